@@ -1,0 +1,14 @@
+namespace GooglePlayGames.BasicApi
+{
+    public enum Gravity
+    {
+        /// <summary>
+        /// These are the Android Gravity constants. TOP | CENTER_HORIZONTAL gives 49.
+        /// </summary>
+        TOP = 48,
+        BOTTOM = 80,
+        LEFT = 3,
+        RIGHT = 5,
+        CENTER_HORIZONTAL = 1,
+    }
+}
