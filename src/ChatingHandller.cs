@@ -6,7 +6,6 @@ using DG.Tweening;
 using System.Text.RegularExpressions;
 using System.Resources;
 using System;
-using UnityEngine.EventSystems;
 
 public class ChatingHandller : MonoBehaviour
 {

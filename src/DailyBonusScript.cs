@@ -77,14 +77,14 @@ public class DailyBonusScript : MonoBehaviour
 	}
 
     /// <summary>
-    /// Leaves the bonus unchanged. Only OnSuccessDoubleUp doubles it.
+    /// Shows the rewarded video; OnSuccessDoubleUp doubles the bonus when the video has been watched.
     /// </summary>
     public void DoubleUpCoinsWin(Button doubleupButton)
     {
         EventManage.SharedInstance.buttonClick();
         doubleupButton.interactable = false;
         doubleupButton.transition = Selectable.Transition.ColorTint;
-        RGAdSupportManager.ShowVideoRewardAd("Daily_Bonus", null);
+        RGAdSupportManager.ShowVideoRewardAd("Daily_Bonus", OnSuccessDoubleUp);
         doubleupButton.interactable = true;
         doubleupButton.transition = Selectable.Transition.SpriteSwap;
     }

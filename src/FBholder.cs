@@ -108,7 +108,7 @@ public class FBholder : UnityEngine.MonoBehaviour
 		{
 			"email"
 		};
-		Facebook.Unity.FB.LogInWithReadPermissions(permissions, ValidateUser);
+		Facebook.Unity.FB.LogInWithReadPermissions(permissions, AuthCallBack);
 	}
 
 	public void ValidateUser(Facebook.Unity.ILoginResult result)

@@ -1,5 +1,4 @@
 using UnityEngine;
-using RG.SlotMaster;
 using Firebase.Analytics;
 using Firebase;
 

@@ -426,7 +426,7 @@ public class FortuneWheelResult : MonoBehaviour
         }
         SetTimerForSpinWheel.instance.txtspinAgain.SetActive(true);
         SetTimerForSpinWheel.instance.txtfreeSpin.SetActive(false);
-        RGAdSupportManager.ShowVideoRewardAd(RGAdSupportManager.AdPlacement.Free_Spin.ToString(), null);
+        RGAdSupportManager.ShowVideoRewardAd(RGAdSupportManager.AdPlacement.Free_Spin.ToString(), Activebtn);
         Debug.Log("Inter in watch video");
     }
 

@@ -1,5 +1,4 @@
 using DG.Tweening;
-using RGPlugins.Analytics;
 using RGPlugins.Utilities;
 using UnityEngine;
 using UnityEngine.UI;

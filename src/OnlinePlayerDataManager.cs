@@ -470,7 +470,7 @@ public class OnlinePlayerDataManager : MonoBehaviour
         else
         {
             txtconnection.text = string.Empty;
-            MessageScript.SharedInstance.showMessage(GameControler.SharedInstance.textData["resultObject"]["InternetConectionValidation"][0], GameControler.SharedInstance.textData["resultObject"]["InternetConectionValidationHeading"][0]);
+            MessageScript.SharedInstance.showMessage(GameControler.SharedInstance.textData["resultObject"]["InternetConectionValidation"][0].ToString(), GameControler.SharedInstance.textData["resultObject"]["InternetConectionValidationHeading"][0].ToString());
             EventManage.SharedInstance.showLoadingScreen(false);
         }
         LogHandller.printNormalText("Calling Method showPlayerSerching Screen  6");
@@ -536,7 +536,7 @@ public class OnlinePlayerDataManager : MonoBehaviour
             onlineMultiplyerPanel.transform.Find("Two_Player").gameObject.transform.Find("PlayerData2")
 											   .gameObject.transform.Find("ImageScroller").gameObject.GetComponent<ImageScroller>().startScrolling();
             onlineMultiplyerPanel.transform.Find("Two_Player").gameObject.transform.Find("PlayerData2")
-										  .gameObject.transform.Find("lblName").gameObject.GetComponent<Text>().text = GameControler.SharedInstance.textData["resultObject"]["NameSearching"][0];
+										  .gameObject.transform.Find("lblName").gameObject.GetComponent<Text>().text = GameControler.SharedInstance.textData["resultObject"]["NameSearching"][0].ToString();
 		}
 		else if (GameControler.SharedInstance.totalPlayersCount == 3)
 		{
@@ -550,10 +550,10 @@ public class OnlinePlayerDataManager : MonoBehaviour
             onlineMultiplyerPanel.transform.Find("Three_Player").gameObject.transform.Find("PlayerData3")
 											   .gameObject.transform.Find("ImageScroller").gameObject.GetComponent<ImageScroller>().startScrolling();
             onlineMultiplyerPanel.transform.Find("Three_Player").gameObject.transform.Find("PlayerData2")
-										  .gameObject.transform.Find("lblName").gameObject.GetComponent<Text>().text = GameControler.SharedInstance.textData["resultObject"]["NameSearching"][0];
+										  .gameObject.transform.Find("lblName").gameObject.GetComponent<Text>().text = GameControler.SharedInstance.textData["resultObject"]["NameSearching"][0].ToString();
             
 			onlineMultiplyerPanel.transform.Find("Three_Player").gameObject.transform.Find("PlayerData3")
-										 .gameObject.transform.Find("lblName").gameObject.GetComponent<Text>().text = GameControler.SharedInstance.textData["resultObject"]["NameSearching"][0];
+										 .gameObject.transform.Find("lblName").gameObject.GetComponent<Text>().text = GameControler.SharedInstance.textData["resultObject"]["NameSearching"][0].ToString();
 		}
 		else
 		{
@@ -568,11 +568,11 @@ public class OnlinePlayerDataManager : MonoBehaviour
             onlineMultiplyerPanel.transform.Find("Four_Player").gameObject.transform.Find("PlayerData4")
 											   .gameObject.transform.Find("ImageScroller").gameObject.GetComponent<ImageScroller>().startScrolling();
             onlineMultiplyerPanel.transform.Find("Four_Player").gameObject.transform.Find("PlayerData2")
-										  .gameObject.transform.Find("lblName").gameObject.GetComponent<Text>().text = GameControler.SharedInstance.textData["resultObject"]["NameSearching"][0];
+										  .gameObject.transform.Find("lblName").gameObject.GetComponent<Text>().text = GameControler.SharedInstance.textData["resultObject"]["NameSearching"][0].ToString();
 			onlineMultiplyerPanel.transform.Find("Four_Player").gameObject.transform.Find("PlayerData3")
-										 .gameObject.transform.Find("lblName").gameObject.GetComponent<Text>().text = GameControler.SharedInstance.textData["resultObject"]["NameSearching"][0];
+										 .gameObject.transform.Find("lblName").gameObject.GetComponent<Text>().text = GameControler.SharedInstance.textData["resultObject"]["NameSearching"][0].ToString();
 			onlineMultiplyerPanel.transform.Find("Four_Player").gameObject.transform.Find("PlayerData4")
-										 .gameObject.transform.Find("lblName").gameObject.GetComponent<Text>().text = GameControler.SharedInstance.textData["resultObject"]["NameSearching"][0];
+										 .gameObject.transform.Find("lblName").gameObject.GetComponent<Text>().text = GameControler.SharedInstance.textData["resultObject"]["NameSearching"][0].ToString();
 		}
     }
 

@@ -1,11 +1,9 @@
 using System.Collections.Generic;
 using UnityEngine;
 using RGPlugins.Utilities;
-using RGPlugins.Analytics;
 using System;
 using RGPlugins.NewsFeedPlugin;
 using RGPlugins;
-using UnityEngine.EventSystems;
 
 /// <summary>
 /// Singleton that loads the feed and config, opens the panel and chooses the preview thumbnail;

@@ -59,7 +59,7 @@ public class UserAllDetails_Script : MonoBehaviour {
 			if(password == string.Empty){
 				Debug.LogError ("Please enter password");
 			}else{
-				PlayerPrefs.GetString ("password", password);
+				PlayerPrefs.SetString ("password", password);
 			}
 
 			string usernamelgnscr = userDetailLoginIDInput.text;

@@ -56,6 +56,7 @@ public class VideoReward : MonoBehaviour {
 				PlayerPrefs.SetInt("gettingCoin",GameControler.SharedInstance.homeAddValue);
 				EventManage.SharedInstance.CoinCollect2.gameObject.SetActive(true);
 				EventManage.SharedInstance.CoinCollect2.GetComponent<AudioSource>().Play();
+				GameControler.SharedInstance.UpdateCoin(GameControler.SharedInstance.homeAddValue);
 				int runningCoin_Home = PlayerPrefs.GetInt("TotalCoin")+GameControler.SharedInstance.homeAddValue;
 				PlayerPrefs.SetInt("runningcoin",runningCoin_Home);
 				EventManage.SharedInstance.UpdatingCoins();
@@ -66,6 +67,7 @@ public class VideoReward : MonoBehaviour {
 				PlayerPrefs.SetInt("gettingCoin",GameControler.SharedInstance.addValue);
 				EventManage.SharedInstance.CoinCollect2.gameObject.SetActive(true);
 				EventManage.SharedInstance.CoinCollect2.GetComponent<AudioSource>().Play();
+				GameControler.SharedInstance.UpdateCoin(GameControler.SharedInstance.addValue);
 				int runningCoin = PlayerPrefs.GetInt("TotalCoin")+GameControler.SharedInstance.addValue;
 				PlayerPrefs.SetInt("runningcoin",runningCoin);
 				EventManage.SharedInstance.UpdatingCoins();
