@@ -1,0 +1,6 @@
+public static class MainMenuScene
+{
+    public static void Build()
+    {
+    }
+}

@@ -1,0 +1,6 @@
+public static class MatchScene
+{
+    public static void Build()
+    {
+    }
+}

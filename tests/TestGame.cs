@@ -1,0 +1,55 @@
+using System;
+using System.IO;
+using UnityEngine;
+
+/// <summary>
+/// Starts the game as the example does, on a fresh data folder, with one stand-in server for the
+/// whole test run, and resets the stand-ins' static state.
+/// </summary>
+public static class TestGame
+{
+    static GameServer.Server server;
+
+    public static string ServerUrl
+    {
+        get
+        {
+            if (server == null)
+            {
+                server = GameServer.Server.Start();
+            }
+            return server.BaseUrl;
+        }
+    }
+
+    public static string Boot(bool toMenu = true, string serverUrl = null)
+    {
+        Environment.SetEnvironmentVariable("GAME_SERVER_URL", serverUrl ?? ServerUrl);
+        string data = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+        Debug.Quiet = true;
+        if (Facebook.Unity.FB.IsLoggedIn)
+        {
+            Facebook.Unity.FB.LogOut();
+        }
+        Unibill.Unibiller.ResetForTest();
+        RGAdSupportManager.VideoAdLoaded = true;
+        RGAdSupportManager.Free_Spin_cap_value = 3;
+        NotificationServices.NotificationManager.Scheduled.Clear();
+        RGPlugins.Utilities.AndroidUtil.Toasts.Clear();
+        lock (Firebase.Analytics.FirebaseAnalytics.Events)
+        {
+            Firebase.Analytics.FirebaseAnalytics.Events.Clear();
+        }
+        Program.Boot(data);
+        if (toMenu)
+        {
+            Host.RunUntil(() => Host.ActiveSceneName == "MainMenu", 10f);
+            Host.Run(0.5f);
+        }
+        return data;
+    }
+
+    public static string Do(string line) { return Commands.Execute(line); }
+
+    public static GameObject Find(string path) { return Commands.Object(path); }
+}
