@@ -95,6 +95,11 @@ public static class Commands
             }
             return;
         }
+        if (method == "Click" && go.GetComponent<Button>() != null)
+        {
+            go.GetComponent<Button>().onClick.Invoke();
+            return;
+        }
         throw new ArgumentException("no method " + method + " on " + path);
     }
 

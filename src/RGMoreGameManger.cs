@@ -197,11 +197,10 @@ public class RGMoreGameManger : MonoBehaviour
         m_CurMoreGameIndex++;
         if (m_MoreGameInfo != null && m_MoreGameInfo.GameInfoList.Count > 0)
         {
-            // Capped at Count, not Count - 1; CurrentMoreGameIndex then reads that as 0, so the
-            // next thumbnail wraps to the first.
+            // Past the last entry the next thumbnail wraps to the first.
             if (m_CurMoreGameIndex >= m_MoreGameInfo.GameInfoList.Count)
             {
-                m_CurMoreGameIndex = m_MoreGameInfo.GameInfoList.Count;
+                m_CurMoreGameIndex = 0;
             }
             PlayerPrefs.SetInt(CURRENT_MOREGAME_INDEX, m_CurMoreGameIndex);
         }
