@@ -73,7 +73,7 @@ public static class MatchScene
         for (int i = 0; i < names.Length; i++)
         {
             Button tab = B.Button(names[i], tabs);
-            B.Text("Name", tab.transform, names[i]);
+            B.Text("Name", tab.transform, i == 0 ? names[i] : string.Empty);
             B.Text("Id", tab.transform);
             tab.onClick.AddListener(() => chat.setChatRoom(tab.gameObject));
             Transform room = B.Go(names[i], rooms).transform;

@@ -32,6 +32,10 @@ public static class TestGame
             Facebook.Unity.FB.LogOut();
         }
         Unibill.Unibiller.ResetForTest();
+        GooglePlayGames.PlayGamesPlatform.Instance.SignOut();
+        GooglePlayGames.PlayGamesPlatform.Instance.ReportedScores.Clear();
+        GooglePlayGames.PlayGamesPlatform.Instance.ReportedProgress.Clear();
+        GooglePlayGames.PlayGamesPlatform.Instance.ShownScreens.Clear();
         RGAdSupportManager.VideoAdLoaded = true;
         RGAdSupportManager.Free_Spin_cap_value = 3;
         NotificationServices.NotificationManager.Scheduled.Clear();

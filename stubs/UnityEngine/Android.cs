@@ -80,6 +80,8 @@ namespace UnityEngine
 
         public void Set<T>(string fieldName, T value) { Record("set " + fieldName, new object[] { value }); }
 
+        public override string ToString() { return className; }
+
         public void Dispose() { }
     }
 
