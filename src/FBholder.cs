@@ -220,6 +220,7 @@ public class FBholder : UnityEngine.MonoBehaviour
 			Facebook.Unity.FB.API("me?fields=id,name,email,picture.width(512).height(512),gender", Facebook.Unity.HttpMethod.GET, UserCallBack);
 			UnityEngine.Debug.Log("Login Successfull2.................");
 			profilePicImg.Clear();
+			StartCoroutine(waitLoginScreen());
 			return;
 		}
 		// On failure the login screen is shown again, unless the player started the login from the

@@ -95,6 +95,7 @@ public class GameControler : MonoBehaviour
         isSoundOn = PlayerPrefs.GetInt("isSoundOn", 1) == 1;
         isShowAdds = PlayerPrefs.GetInt("noads", 0) == 0;
         TotalCoins = PlayerPrefs.GetInt("TotalCoin", 0);
+        USER_ID = PlayerPrefs.GetInt("USER_ID", 0);
         Debug.Log("GameControler ready, coins = " + TotalCoins);
     }
 
