@@ -61,6 +61,7 @@ public class ServicesTests
         TestGame.Boot();
         FireBaseAnalyticsIntegration early = new GameObject("Early").AddComponent<FireBaseAnalyticsIntegration>();
         early.LogEvent();
+        Object.Destroy(early.gameObject);
         FireBaseAnalyticsIntegration analytics = FireBaseAnalyticsIntegration.SharedInstance;
         Assert.True(Host.RunUntil(() => Names().Contains("gameLaunch"), 5f));
         Assert.DoesNotContain("login", Names());
