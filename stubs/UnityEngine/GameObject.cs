@@ -303,7 +303,8 @@ namespace UnityEngine
 
         public Vector3 eulerAngles
         {
-            get { return localEulerAngles; }
+            // Read back in 0..360 as the engine does.
+            get { return new Vector3(Mathf.Repeat(localEulerAngles.x, 360f), Mathf.Repeat(localEulerAngles.y, 360f), Mathf.Repeat(localEulerAngles.z, 360f)); }
             set { localEulerAngles = value; }
         }
 
