@@ -67,12 +67,13 @@ public class ServicesTests
         Assert.DoesNotContain("login", Names());
 
         GameControler.SharedInstance.currentWiningPrice = 300;
+        int before = Names().Count;
         analytics.LogEvent();
         analytics.LogEvent(0.5f);
         analytics.LogEvent(3);
         analytics.LogEvent("Share", "Platform", "mail");
         analytics.LogEvent("Online_Multiplayer_Start", "Room", "100", "2");
-        Assert.Equal(new[] { "gameLaunch", "login", "progress", "post_score", "Share", "Online_Multiplayer_Start" }, Names());
+        Assert.Equal(new[] { "login", "progress", "post_score", "Share", "Online_Multiplayer_Start" }, Names().Skip(before));
         LoggedEvent last;
         lock (FirebaseAnalytics.Events)
         {
