@@ -86,6 +86,7 @@ public static class MatchScene
         chat.player2ScrollBar = bars[2];
         chat.player3ScrollBar = bars[3];
         chat.inputField = B.Input("InputField", chat.transform);
+        chat.inputField.onEndEdit.AddListener(s => chat.RemoveBadWordsOne());
         B.Button("Send", chat.transform, "Send").onClick.AddListener(chat.sendInputFieldData);
         B.Button("Close", chat.transform, "Close").onClick.AddListener(chat.hidePanel);
         Transform templates = B.Go("Templates", chat.transform).transform;

@@ -24,6 +24,12 @@ public static class TestGame
 
     public static string Boot(bool toMenu = true, string serverUrl = null)
     {
+        // The frame loop holds a pool thread; sockets need others at once.
+        System.Threading.ThreadPool.SetMinThreads(16, 16);
+        foreach (WebSocketController socket in UnityEngine.Object.FindObjectsOfType<WebSocketController>())
+        {
+            socket.closeSocket();
+        }
         Environment.SetEnvironmentVariable("GAME_SERVER_URL", serverUrl ?? ServerUrl);
         string data = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
         Debug.Quiet = true;

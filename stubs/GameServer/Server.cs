@@ -32,7 +32,7 @@ namespace GameServer
             public string userName = "", countryName = "", emailId = "", phoneNumber = "", userProfile = "", deviceId = "", facebookId = "";
             public DateTime? lastReward;
         }
-        class Player { public int id; public string userName = ""; public int imageId; public string path; public WebSocket socket; public Room room; }
+        class Player { public int id; public string userName = ""; public int imageId; public string path; public WebSocket socket; public Room room; public Task sending = Task.CompletedTask; }
         class Room { public string path; public int size, bet; public bool open = true; public List<Player> members = new List<Player>(); }
 
         const string NormalPath = "ludogame", FriendsPath = "ludogameWithFriends";
@@ -291,14 +291,14 @@ namespace GameServer
             else Send(room, new { method = "PLAYER_LEFT", userId = player.id });
         }
 
-        // Sends under the lock, so each socket has one send at a time and the order is kept.
+        // Queued per socket under the lock: one send at a time, order kept, no thread waits (a failed send is dropped).
         void Send(Room room, object message)
         {
-            byte[] bytes = Encoding.UTF8.GetBytes(JsonSerializer.Serialize(message, Json));
+            ArraySegment<byte> bytes = new ArraySegment<byte>(Encoding.UTF8.GetBytes(JsonSerializer.Serialize(message, Json)));
             foreach (Player p in room.members.Where(p => p.socket != null))
             {
-                try { p.socket.SendAsync(new ArraySegment<byte>(bytes), WebSocketMessageType.Text, true, CancellationToken.None).GetAwaiter().GetResult(); }
-                catch (Exception) { }
+                WebSocket ws = p.socket;
+                p.sending = p.sending.ContinueWith(_ => ws.SendAsync(bytes, WebSocketMessageType.Text, true, CancellationToken.None)).Unwrap();
             }
         }
     }
