@@ -16,6 +16,7 @@ public static class Program
         }
         GameServer.Server server = GameServer.Server.Start();
         Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.BaseUrl);
+        Console.WriteLine("server " + server.BaseUrl);
         return server;
     }
 
