@@ -14,7 +14,7 @@ public class ServerTests
 
     static JsonNode Config()
     {
-        return JsonNode.Parse(File.ReadAllText(Path.Combine(Path.GetDirectoryName(typeof(GameServer.Server).Assembly.Location), "server-config.json")));
+        return JsonNode.Parse(File.ReadAllText(Path.Combine(Path.GetDirectoryName(typeof(GameServer.Server).Assembly.Location), "server-config.json")), null, new System.Text.Json.JsonDocumentOptions { CommentHandling = System.Text.Json.JsonCommentHandling.Skip });
     }
 
     static string Text(string key) { return Game.textData["resultObject"][key][0].ToString(); }

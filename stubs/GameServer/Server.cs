@@ -36,7 +36,7 @@ namespace GameServer
         class Room { public string path; public int size, bet; public bool open = true; public List<Player> members = new List<Player>(); }
 
         const string NormalPath = "ludogame", FriendsPath = "ludogameWithFriends";
-        static readonly JsonSerializerOptions Json = new JsonSerializerOptions { IncludeFields = true };
+        static readonly JsonSerializerOptions Json = new JsonSerializerOptions { IncludeFields = true, ReadCommentHandling = JsonCommentHandling.Skip };
 
         readonly object gate = new object();
         readonly HttpListener listener = new HttpListener();
