@@ -78,16 +78,21 @@ public static class Commands
         GameObject go = Object(path);
         foreach (object target in go.GetComponents<Component>().Cast<object>().Prepend(go))
         {
-            MethodInfo m = target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)
-                .FirstOrDefault(x => x.Name == method && x.GetParameters().Length == (argument == null ? 0 : 1));
+            MethodInfo m = target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public)
+                .OrderByDescending(x => x.GetParameters().Length).FirstOrDefault(x => x.Name == method && (argument == null ? x.GetParameters().Length == 0 : x.GetParameters().Length > 0 && argument.Split(' ', x.GetParameters().Length).Length == x.GetParameters().Length));
             if (m == null)
             {
                 continue;
             }
-            object[] args = argument == null ? null : new[] { Argument(argument, m.GetParameters()[0].ParameterType) };
+            ParameterInfo[] ps = m.GetParameters();
+            object[] args = argument == null ? null : argument.Split(' ', ps.Length).Select((a, i) => Argument(a, ps[i].ParameterType)).ToArray();
             try
             {
-                m.Invoke(target, args);
+                // A coroutine method is started on the object's behaviour, as the game's callers do.
+                if (m.Invoke(target, args) is System.Collections.IEnumerator routine)
+                {
+                    go.GetComponent<MonoBehaviour>().StartCoroutine(routine);
+                }
             }
             catch (TargetInvocationException e)
             {

@@ -70,6 +70,8 @@ public static class MainMenuScene
         Btn("Like", buttons, fb.LikeOnFacebook);
         Btn("Rules", buttons, () => m.Find("RulesScreen").gameObject.SetActive(true));
         B.Text("PluginVersionText", B.Add<GetPluginVersionScript>("PluginVersion", m).transform);
+        B.Add<ZaprVideoAdPlugin>("ZaprAds", m).gameObject.AddComponent<ZaprAdsCaller>();
+        RGSocialShare.Initialize();
         Transform sounds = B.Go("Sounds", m).transform;
         em.bgSound = B.Audio("Music", sounds);
         em.clickSound = B.Audio("Click", sounds);
