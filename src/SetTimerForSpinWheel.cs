@@ -58,7 +58,7 @@ public class SetTimerForSpinWheel : MonoBehaviour
 
     static long Now()
     {
-        return (long)(DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalSeconds;
+        return DateTimeOffset.UtcNow.ToUnixTimeSeconds();
     }
 
     void UpdateTimer()
