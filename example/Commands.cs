@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
@@ -7,11 +8,14 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// The typed lines of the host: tap, type, key, wait, show.
+/// The typed lines of the host: tap, type, key, press, offline, online, wait, show.
 /// </summary>
 public static class Commands
 {
     public const float SettleSeconds = 0.1f;
+
+    // The store's success handlers: a purchase completes only when the store calls them.
+    static readonly string[] StoreHandlers = { "InAppSuccessEvent", "onPurchased", "UpdateCoinPurchase" };
 
     public static string Execute(string line)
     {
@@ -27,10 +31,22 @@ public static class Commands
                 break;
             case "type":
                 string[] field = line.Trim().Split(new[] { ' ' }, 3);
-                Object(field[1]).GetComponent<InputField>().text = field.Length > 2 ? field[2] : string.Empty;
+                InputField input = Object(field[1]).GetComponent<InputField>();
+                input.text = field.Length > 2 ? field[2] : string.Empty;
+                // A player's typing ends the edit.
+                input.onEndEdit.Invoke(input.text);
                 break;
             case "key":
                 Input.HostKeyDown((KeyCode)Enum.Parse(typeof(KeyCode), Need(parts, 1)));
+                break;
+            case "press":
+                Press(Need(parts, 1), Need(parts, 2));
+                break;
+            case "offline":
+                Application.HostReachability = NetworkReachability.NotReachable;
+                break;
+            case "online":
+                Application.HostReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
                 break;
             case "wait":
                 Host.Run(float.Parse(Need(parts, 1), CultureInfo.InvariantCulture));
@@ -76,10 +92,14 @@ public static class Commands
     public static void Tap(string path, string method, string argument)
     {
         GameObject go = Object(path);
+        string called = method == "SendMessage" && argument != null ? argument.Split(' ')[0] : method;
+        if (StoreHandlers.Contains(called))
+        {
+            throw new ArgumentException("purchases complete only through the store");
+        }
         foreach (object target in go.GetComponents<Component>().Cast<object>().Prepend(go))
         {
-            MethodInfo m = target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public)
-                .OrderByDescending(x => x.GetParameters().Length).FirstOrDefault(x => x.Name == method && (argument == null ? x.GetParameters().Length == 0 : x.GetParameters().Length > 0 && argument.Split(' ', x.GetParameters().Length).Length == x.GetParameters().Length));
+            MethodInfo m = TapMethod(target.GetType(), method, argument);
             if (m == null)
             {
                 continue;
@@ -100,12 +120,54 @@ public static class Commands
             }
             return;
         }
-        if (method == "Click" && go.GetComponent<Button>() != null)
+        Button button = go.GetComponent<Button>();
+        if (method == "Click" && button != null)
         {
-            go.GetComponent<Button>().onClick.Invoke();
+            // The engine delivers no click to a hidden or disabled button.
+            if (!go.activeInHierarchy || !button.interactable)
+            {
+                throw new ArgumentException("button " + path + " is hidden or disabled");
+            }
+            button.onClick.Invoke();
             return;
         }
         throw new ArgumentException("no method " + method + " on " + path);
+    }
+
+    // The public method of that name whose parameters take the argument's words, the last one
+    // the rest; the one with the most parameters first.
+    static MethodInfo TapMethod(Type type, string method, string argument)
+    {
+        IEnumerable<MethodInfo> named = type.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public).Where(x => x.Name == method);
+        foreach (MethodInfo m in named.OrderByDescending(x => x.GetParameters().Length))
+        {
+            int count = m.GetParameters().Length;
+            bool fits = argument == null ? count == 0 : count > 0 && argument.Split(' ', count).Length == count;
+            if (fits)
+            {
+                return m;
+            }
+        }
+        return null;
+    }
+
+    // The mouse goes down or up on a named input button in one frame.
+    static void Press(string button, string state)
+    {
+        if (state == "down")
+        {
+            Input.HostMouseDown(0);
+            Input.HostButtonDown(button);
+        }
+        else if (state == "up")
+        {
+            Input.HostMouseUp(0);
+            Input.HostButtonUp(button);
+        }
+        else
+        {
+            throw new ArgumentException("press takes down or up");
+        }
     }
 
     static object Argument(string text, Type type)

@@ -17,8 +17,8 @@ public static class MainMenuScene
 
     public static void Build()
     {
-        Transform canvas = B.Go("Canvas").transform;
-        GameObject menu = B.Go("MainMenu", canvas);
+        Transform canvas = SceneBuilder.Go("Canvas").transform;
+        GameObject menu = SceneBuilder.Go("MainMenu", canvas);
         Transform m = menu.transform;
         EventManage em = menu.AddComponent<EventManage>();
         FBholder fb = menu.AddComponent<FBholder>();
@@ -32,26 +32,26 @@ public static class MainMenuScene
         GooglePlayIntegration gp = menu.AddComponent<GooglePlayIntegration>();
         menu.AddComponent<FireBaseAnalyticsIntegration>();
         menu.AddComponent<AchievementScript>();
-        GameObject Screen(string name, Transform parent = null) => B.Go(name, parent ?? m, false);
-        Button Btn(string name, Transform parent, UnityAction click, bool active = true) => B.Button(name, parent, null, active).With(b => { if (click != null) b.onClick.AddListener(click); });
-        Text Label(string key, Transform parent) => B.Text(key, parent).With(t => t.gameObject.AddComponent<TextUpdated>());
-        canvas.gameObject.AddComponent<ScreenSet>().Board = B.Image("Board", m, "board").gameObject;
+        GameObject Screen(string name, Transform parent = null) => SceneBuilder.Go(name, parent ?? m, false);
+        Button Btn(string name, Transform parent, UnityAction click, bool active = true) => SceneBuilder.Button(name, parent, null, active).With(b => { if (click != null) b.onClick.AddListener(click); });
+        Text Label(string key, Transform parent) => SceneBuilder.Text(key, parent).With(t => t.gameObject.AddComponent<TextUpdated>());
+        canvas.gameObject.AddComponent<ScreenSet>().Board = SceneBuilder.Image("Board", m, "board").gameObject;
         // Background animations; each ends on a DestroyObj (its parent can be disabled).
-        Transform back = B.Go("Background", m).transform;
-        bg.uptoDown = B.Go("UptoDown", back);
-        bg.righttoleft = B.Go("RightToLeft", back);
-        B.Add<DestroyObj>("Anim", bg.uptoDown.transform);
-        B.Add<DestroyObj>("Anim", bg.righttoleft.transform);
+        Transform back = SceneBuilder.Go("Background", m).transform;
+        bg.uptoDown = SceneBuilder.Go("UptoDown", back);
+        bg.righttoleft = SceneBuilder.Go("RightToLeft", back);
+        SceneBuilder.Add<DestroyObj>("Anim", bg.uptoDown.transform);
+        SceneBuilder.Add<DestroyObj>("Anim", bg.righttoleft.transform);
         // Top bar: coins, picture, name, get-coin highlight, Play Games sign-out.
-        Transform top = B.Go("TopBar", m).transform;
-        em.coinLabels.Add(B.Text("Coins", top, "0"));
+        Transform top = SceneBuilder.Go("TopBar", m).transform;
+        em.coinLabels.Add(SceneBuilder.Text("Coins", top, "0"));
         fb.profile_picture = Btn("ProfilePicture", top, fb.ShowProfileScreenforUpdate).gameObject;
-        fb.txtname = B.Text("PlayerName", top);
-        B.Button("GetCoinButton", top).gameObject.AddComponent<Buttoneffect>().selectedButton = B.Go("Selected", top.Find("GetCoinButton"), false);
+        fb.txtname = SceneBuilder.Text("PlayerName", top);
+        SceneBuilder.Button("GetCoinButton", top).gameObject.AddComponent<Buttoneffect>().selectedButton = SceneBuilder.Go("Selected", top.Find("GetCoinButton"), false);
         em.signOutButton = Btn("SignOutButton", top, gp.logout, false).gameObject;
         em.signOutButton.GetComponent<Button>().onClick.AddListener(() => em.signOutButton.SetActive(false));
         // Menu buttons: modes (players 2/3/4, online or with friends), wheel with its timer, screens.
-        Transform buttons = B.Go("Buttons", m).transform;
+        Transform buttons = SceneBuilder.Go("Buttons", m).transform;
         Label("txtPlayOnline", buttons);
         Label("txtPlayWithFriends", buttons);
         foreach (string mode in new[] { "online2", "online3", "online4", "friends2", "friends3", "friends4" })
@@ -60,8 +60,8 @@ public static class MainMenuScene
         }
         Button wheelButton = Btn("Wheel", buttons, em.AgainWheel);
         SetTimerForSpinWheel timer = wheelButton.gameObject.AddComponent<SetTimerForSpinWheel>();
-        timer.timerObj = B.Go("Timer", wheelButton.transform, false);
-        timer.txtTimer = B.Text("TimerText", timer.timerObj.transform);
+        timer.timerObj = SceneBuilder.Go("Timer", wheelButton.transform, false);
+        timer.txtTimer = SceneBuilder.Text("TimerText", timer.timerObj.transform);
         timer.txtfreeSpin = Label("txtfreeSpin", wheelButton.transform).gameObject;
         timer.txtspinAgain = Label("txtspinAgain", wheelButton.transform).gameObject;
         timer.txtspinAgain.SetActive(false);
@@ -69,17 +69,20 @@ public static class MainMenuScene
         Label("txtStore", Btn("Store", buttons, () => em.purchaseScreen.SetActive(true)).transform);
         Btn("Like", buttons, fb.LikeOnFacebook);
         Btn("Rules", buttons, () => m.Find("RulesScreen").gameObject.SetActive(true));
-        B.Text("PluginVersionText", B.Add<GetPluginVersionScript>("PluginVersion", m).transform);
-        B.Add<ZaprVideoAdPlugin>("ZaprAds", m).gameObject.AddComponent<ZaprAdsCaller>();
+        SceneBuilder.Text("PluginVersionText", SceneBuilder.Add<GetPluginVersionScript>("PluginVersion", m).transform);
+        SceneBuilder.Add<ZaprVideoAdPlugin>("ZaprAds", m).gameObject.AddComponent<ZaprAdsCaller>();
         RGSocialShare.Initialize();
-        Transform sounds = B.Go("Sounds", m).transform;
-        em.bgSound = B.Audio("Music", sounds);
-        em.clickSound = B.Audio("Click", sounds);
+        // The share library's caller: prints what the device reports back.
+        RGSocialShare.onPlatformSelect = platform => System.Console.WriteLine("share: sent with " + platform);
+        RGSocialShare.onSocialShareClose = message => System.Console.WriteLine("share: closed " + message);
+        Transform sounds = SceneBuilder.Go("Sounds", m).transform;
+        em.bgSound = SceneBuilder.Audio("Music", sounds);
+        em.clickSound = SceneBuilder.Audio("Click", sounds);
         em.CoinCollect = CoinCollect("CoinCollect", m);
         em.CoinCollect2 = CoinCollect("CoinCollect2", m);
-        B.Add<TestScript>("Test", m).With(t => t.anim = t.gameObject.AddComponent<Animation>());
-        B.Add<SamePlayer>("Collider", m);
-        Fill(B.Add<UserAllDetails_Script>("UserDetails", m));
+        SceneBuilder.Add<TestScript>("Test", m).With(t => t.anim = t.gameObject.AddComponent<Animation>());
+        SceneBuilder.Add<SamePlayer>("Collider", m);
+        Fill(SceneBuilder.Add<UserAllDetails_Script>("UserDetails", m));
         // First launch: agreement, then login (Facebook or guest).
         fb.Agreementscreen = Screen("AgreementScreen");
         Btn("AcceptButton", fb.Agreementscreen.transform, fb.closeAgreement);
@@ -88,12 +91,12 @@ public static class MainMenuScene
         Btn("GuestButton", fb.fbLoginScreen.transform, fb.playAsGuest);
         // Profile: name, picture, avatars with glow, country list, Facebook login/logout, continue.
         fb.updateProfileScreen = Screen("ProfileScreen");
-        Transform first = B.Go("FirstPopup", fb.updateProfileScreen.transform).transform;
+        Transform first = SceneBuilder.Go("FirstPopup", fb.updateProfileScreen.transform).transform;
         Btn("BackButton", Screen("SecondPopup", fb.updateProfileScreen.transform).transform, fb.firstContinueClick);
-        fb.NameInput = B.Input("NameInput", first);
+        fb.NameInput = SceneBuilder.Input("NameInput", first);
         Btn("NameEdit", first, fb.nameEdit);
-        fb.profile_pics = B.Image("ProfilePics", first).gameObject;
-        fb.profileScrollRect = B.Add<ScrollRect>("Avatars", first);
+        fb.profile_pics = SceneBuilder.Image("ProfilePics", first).gameObject;
+        fb.profileScrollRect = SceneBuilder.Add<ScrollRect>("Avatars", first);
         for (int i = 0; i < Avatars; i++)
         {
             int id = i;
@@ -105,74 +108,74 @@ public static class MainMenuScene
             avatar.onClick.AddListener(() => imageId.Playerid(id));
             up.avatars.Add(imageId);
         }
-        up.glow = B.Go("Glow", up.avatars[0].transform, false);
-        dm.country_picture = B.Image("CountryFlag", first).gameObject;
-        dm.txtCountry = B.Text("CountryText", first);
+        up.glow = SceneBuilder.Go("Glow", up.avatars[0].transform, false);
+        dm.country_picture = SceneBuilder.Image("CountryFlag", first).gameObject;
+        dm.txtCountry = SceneBuilder.Text("CountryText", first);
         dm.flags.Add(Host.BlankSprite("Select Your Country"));
-        country list = B.Add<country>("Countries", first);
+        country list = SceneBuilder.Add<country>("Countries", first);
         foreach (string name in Countries)
         {
             dm.flags.Add(Host.BlankSprite(name));
             GameObject item = Btn(name.Replace(" ", string.Empty), list.transform, null).gameObject;
-            B.Text("CountryName", item.transform, name);
+            SceneBuilder.Text("CountryName", item.transform, name);
             item.GetComponent<Button>().onClick.AddListener(() => list.ClickCountry(item));
         }
         fb.btnlogin = Btn("LoginButton", first, fb.FBlogin).gameObject;
         fb.btnlogout = Btn("LogoutButton", first, fb.Logout, false).gameObject;
         fb.btncontinue = Btn("ContinueButton", first, fb.continueClick).gameObject;
         // Statistics ("static" screen of FBholder, closed by EventManage.BackClick).
-        StatisticsScript stats = Fill(B.Add<StatisticsScript>("StatisticsPanel", m, false));
+        StatisticsScript stats = Fill(SceneBuilder.Add<StatisticsScript>("StatisticsPanel", m, false));
         stats.levelBar.type = Image.Type.Filled;
         fb.staticScreen = stats.gameObject;
         // Daily bonus: panel with the parent of the entries, double-up and claim.
         em.dailyRewardPanel = Screen("DailyRewardPanel");
         Label("txtDailyBonus", em.dailyRewardPanel.transform);
-        daily.dailyRewardParent = B.Go("Rewards", em.dailyRewardPanel.transform);
+        daily.dailyRewardParent = SceneBuilder.Go("Rewards", em.dailyRewardPanel.transform);
         Button doubleUp = Btn("DoubleUpButton", em.dailyRewardPanel.transform, null);
         doubleUp.onClick.AddListener(() => daily.DoubleUpCoinsWin(doubleUp));
         daily.doubleUpButton = doubleUp.gameObject;
         Btn("ClaimButton", em.dailyRewardPanel.transform, daily.claimDailyBonus);
-        GameObject entry = B.Go("DailyReward");
-        Transform container = B.Go("container", entry.transform).transform;
-        B.Image("highlightbg", container, "highlight").gameObject.SetActive(false);
-        B.Text("Day", container);
-        B.Text("Reward", container);
+        GameObject entry = SceneBuilder.Go("DailyReward");
+        Transform container = SceneBuilder.Go("container", entry.transform).transform;
+        SceneBuilder.Image("highlightbg", container, "highlight").gameObject.SetActive(false);
+        SceneBuilder.Text("Day", container);
+        SceneBuilder.Text("Reward", container);
         daily.dailyRewardPrefab = Host.MakePrefab(entry);
         // Wheel: child 0 the wheel panel, child 1 the result panel.
         em.WheelScreen = Screen("WheelScreen");
         FortuneWheelResult wheel = em.WheelScreen.AddComponent<FortuneWheelResult>();
-        Transform wheelPanel = B.Go("WheelPanel", em.WheelScreen.transform).transform;
+        Transform wheelPanel = SceneBuilder.Go("WheelPanel", em.WheelScreen.transform).transform;
         Transform result = Screen("ResultPanel", em.WheelScreen.transform).transform;
-        wheel.Circle = B.Image("Circle", wheelPanel, "wheel").gameObject;
+        wheel.Circle = SceneBuilder.Image("Circle", wheelPanel, "wheel").gameObject;
         for (int i = 1; i <= 8; i++)
         {
-            B.Text("Text" + i, wheel.Circle.transform, "0");
+            SceneBuilder.Text("Text" + i, wheel.Circle.transform, "0");
         }
         wheel.spinButton = Btn("SpinButton", wheelPanel, wheel.TurnWheel).gameObject;
         wheel.isSpinActive = true;
         wheel.animbtnSpin = wheel.spinButton.AddComponent<Animator>();
-        wheel.animSpinClick = B.Add<Animator>("Hand", wheel.spinButton.transform);
+        wheel.animSpinClick = SceneBuilder.Add<Animator>("Hand", wheel.spinButton.transform);
         wheel.btnwatchVideo = Btn("WatchVideoButton", wheelPanel, wheel.WatchVideo, false).gameObject;
         wheel.watchAdContainer = wheel.btnwatchVideo;
         wheel.backbtn = Btn("BackButton", wheelPanel, em.BackClick);
-        wheel.lightParent = B.Go("Lights", wheelPanel);
+        wheel.lightParent = SceneBuilder.Go("Lights", wheelPanel);
         for (int i = 1; i <= 8; i++)
         {
-            B.Add<BulbOnOff>("Bulb" + i, wheel.lightParent.transform).light = B.Image("Light", wheel.lightParent.transform.Find("Bulb" + i), "bulb").gameObject;
+            SceneBuilder.Add<BulbOnOff>("Bulb" + i, wheel.lightParent.transform).light = SceneBuilder.Image("Light", wheel.lightParent.transform.Find("Bulb" + i), "bulb").gameObject;
         }
         wheel.objTimer = timer.timerObj;
         wheel.txttimer = timer.txtTimer;
-        wheel.txtWinCoin = B.Text("WinCoin", result);
+        wheel.txtWinCoin = SceneBuilder.Text("WinCoin", result);
         Btn("CollectButton", result, wheel.CollectCoinMenu);
-        wheel.spinSound = B.Audio("SpinSound", em.WheelScreen.transform);
+        wheel.spinSound = SceneBuilder.Audio("SpinSound", em.WheelScreen.transform);
         wheel.normalSprite = Host.BlankSprite("spinNormal");
         wheel.SelectedSprite = Host.BlankSprite("spinSelected");
         // Video rewards.
         em.RewardScreen = Screen("RewardScreen");
-        vr.txtreward = B.Text("RewardText", em.RewardScreen.transform);
+        vr.txtreward = SceneBuilder.Text("RewardText", em.RewardScreen.transform);
         Btn("ClaimButton", em.RewardScreen.transform, vr.ClaimedReward);
         em.FBRewardScreen = Screen("FBRewardScreen");
-        vr.txtreward_FBLike = B.Text("RewardText", em.FBRewardScreen.transform);
+        vr.txtreward_FBLike = SceneBuilder.Text("RewardText", em.FBRewardScreen.transform);
         Btn("ClaimButton", em.FBRewardScreen.transform, vr.Fblike_ClaimedReward);
         em.ComputerScreen = Screen("ComputerScreen");
         em.PlayWithFriendsScreen = Screen("PlayWithFriendsScreen");
@@ -182,44 +185,44 @@ public static class MainMenuScene
         for (int i = 0; i < ProductIds.Length; i++)
         {
             int index = i;
-            em.iapPriceLabels.Add(B.Text(ProductIds[i], Btn("Product" + i, em.purchaseScreen.transform, () => iap.PurchaseProduct(index)).transform));
+            em.iapPriceLabels.Add(SceneBuilder.Text(ProductIds[i], Btn("Product" + i, em.purchaseScreen.transform, () => iap.PurchaseProduct(index)).transform));
         }
         Btn("BackButton", em.purchaseScreen.transform, em.hidePurchaseDeviceBack);
         em.failedPopup = Screen("FailedPopup");
         Btn("CloseButton", em.failedPopup.transform, () => em.failedPopup.SetActive(false));
         Transform rules = Screen("RulesScreen").transform;
-        rules.gameObject.AddComponent<rulesScreenScript>().horizontalScrollBar = B.Add<Scrollbar>("Scrollbar", rules);
-        TroubleShootingScript trouble = B.Add<TroubleShootingScript>("TroubleShooting", m, false);
-        trouble.text = B.Text("Text", trouble.transform);
+        rules.gameObject.AddComponent<rulesScreenScript>().horizontalScrollBar = SceneBuilder.Add<Scrollbar>("Scrollbar", rules);
+        TroubleShootingScript trouble = SceneBuilder.Add<TroubleShootingScript>("TroubleShooting", m, false);
+        trouble.text = SceneBuilder.Text("Text", trouble.transform);
         // Message popup.
         msg.popup = Screen("MessagePopup");
-        msg.txtHeading = B.Text("Heading", msg.popup.transform);
-        msg.txtMessage = B.Text("Message", msg.popup.transform);
+        msg.txtHeading = SceneBuilder.Text("Heading", msg.popup.transform);
+        msg.txtMessage = SceneBuilder.Text("Message", msg.popup.transform);
         Btn("CloseButton", msg.popup.transform, msg.closeMessage);
         em.loadingScreen = Screen("LoadingScreen");
-        B.Add<loadingAnim>("LoadingAnim", em.loadingScreen.transform);
+        SceneBuilder.Add<loadingAnim>("LoadingAnim", em.loadingScreen.transform);
         // Room list: RoomHandller lists the server's rooms as its children when enabled.
-        RoomHandller rooms = B.Add<RoomHandller>("RoomList", m, false);
+        RoomHandller rooms = SceneBuilder.Add<RoomHandller>("RoomList", m, false);
         em.roomListScreen = rooms.gameObject;
         rooms.loadingScreen = em.loadingScreen;
-        GameObject room = B.Button("Room", null).gameObject;
+        GameObject room = SceneBuilder.Button("Room", null).gameObject;
         foreach (string price in new[] { "WinPrice", "EntryFee", "SecondWinPrice", "ThirdWinPrice" })
         {
-            B.Text(price, room.transform, "0");
+            SceneBuilder.Text(price, room.transform, "0");
         }
-        B.Button("Button", room.transform);
+        SceneBuilder.Button("Button", room.transform);
         rooms.championshipRoomPrefab = Host.MakePrefab(room);
         SearchPanel.AddTo(m);
         MoreGames.AddTo(m);
-        B.Add<DummyScript>("Reset", null, false);
+        SceneBuilder.Add<DummyScript>("Reset", null, false);
     }
 
     // Coin animation with its sound; its "Coins" child disables it when done.
     static GameObject CoinCollect(string name, Transform parent)
     {
-        GameObject go = B.Go(name, parent, false);
+        GameObject go = SceneBuilder.Go(name, parent, false);
         go.AddComponent<AudioSource>();
-        B.Add<DestroyObj>("Coins", go.transform);
+        SceneBuilder.Add<DestroyObj>("Coins", go.transform);
         return go;
     }
 
@@ -230,7 +233,7 @@ public static class MainMenuScene
         {
             if (typeof(Graphic).IsAssignableFrom(f.FieldType) || f.FieldType == typeof(InputField))
             {
-                f.SetValue(script, B.Go(f.Name, script.transform).AddComponent(f.FieldType));
+                f.SetValue(script, SceneBuilder.Go(f.Name, script.transform).AddComponent(f.FieldType));
             }
         }
         return script;

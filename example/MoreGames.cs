@@ -11,28 +11,28 @@ public static class MoreGames
 
     public static RGMoreGameManger AddTo(Transform parent)
     {
-        Camera camera = B.Add<Camera>("UICamera", null);
+        Camera camera = SceneBuilder.Add<Camera>("UICamera", null);
         RGMoreGameManger manager = Object.FindObjectOfType<RGMoreGameManger>();
         if (manager == null)
         {
-            manager = B.Add<RGMoreGameManger>("RGMoreGameManger", null);
+            manager = SceneBuilder.Add<RGMoreGameManger>("RGMoreGameManger", null);
             GameObject item = Host.MakePrefab(Item());
             GameObject dot = Host.MakePrefab(Dot());
             Host.Set(manager, "m_objMoreGamesVPrefab", Host.MakePrefab(Panel("MoreGamesV", item, dot)));
             Host.Set(manager, "m_objMoreGamesHPrefab", Host.MakePrefab(Panel("MoreGamesH", item, dot)));
         }
         manager.SetGUICamera(camera);
-        B.Button("MoreGames", parent, "MORE GAMES").onClick.AddListener(manager.ShowMoreGames);
+        SceneBuilder.Button("MoreGames", parent, "MORE GAMES").onClick.AddListener(manager.ShowMoreGames);
         return manager;
     }
 
     // One banner: the image is the store link button, with a download button and its label.
     static GameObject Item()
     {
-        GameObject item = B.Go("MoreGameItem");
+        GameObject item = SceneBuilder.Go("MoreGameItem");
         RawImage image = item.AddComponent<RawImage>();
         Button open = item.AddComponent<Button>().With(b => b.targetGraphic = image);
-        Button download = B.Button("Download", item.transform, "PLAY");
+        Button download = SceneBuilder.Button("Download", item.transform, "PLAY");
         item.AddComponent<MoreGameUIItem>().With(m =>
         {
             Host.Set(m, "_image", image);
@@ -45,9 +45,9 @@ public static class MoreGames
     // Page dot template (inactive): background as target graphic, checkmark as the on graphic.
     static GameObject Dot()
     {
-        GameObject dot = B.Go("Dot", null, false);
+        GameObject dot = SceneBuilder.Go("Dot", null, false);
         Image background = dot.AddComponent<Image>();
-        Image check = B.Image("Checkmark", dot.transform, "dot");
+        Image check = SceneBuilder.Image("Checkmark", dot.transform, "dot");
         dot.AddComponent<Toggle>().With(t =>
         {
             t.targetGraphic = background;
@@ -59,22 +59,22 @@ public static class MoreGames
     // The panel: its root is the canvas the close button hides; the scroll view snaps one banner at a time.
     static GameObject Panel(string name, GameObject item, GameObject dot)
     {
-        GameObject root = B.Go(name);
-        GameObject view = B.Go("ScrollView", root.transform);
-        Transform content = B.Go("Content", view.transform).transform;
+        GameObject root = SceneBuilder.Go(name);
+        GameObject view = SceneBuilder.Go("ScrollView", root.transform);
+        Transform content = SceneBuilder.Go("Content", view.transform).transform;
         SnapControll snap = view.AddComponent<SnapControll>().With(s =>
         {
             s.content = (RectTransform)content;
             s.itemWidth = ItemWidth;
         });
         ScrollControler scroll = view.AddComponent<ScrollControler>().With(s => s.snapControll = snap);
-        Transform dots = B.Go("Dots", root.transform).transform;
+        Transform dots = SceneBuilder.Go("Dots", root.transform).transform;
         MoreGameScreen screen = root.AddComponent<MoreGameScreen>();
         screen.m_ScrollController = scroll;
         Host.Set(screen, "m_MoreGameCanvas", root);
-        Host.Set(screen, "m_btnClose", B.Button("Close", root.transform));
-        Host.Set(screen, "m_btnLeft", B.Button("Left", root.transform));
-        Host.Set(screen, "m_btnRight", B.Button("Right", root.transform));
+        Host.Set(screen, "m_btnClose", SceneBuilder.Button("Close", root.transform));
+        Host.Set(screen, "m_btnLeft", SceneBuilder.Button("Left", root.transform));
+        Host.Set(screen, "m_btnRight", SceneBuilder.Button("Right", root.transform));
         Host.Set(screen, "m_objMoreGaMePrefab", item);
         Host.Set(screen, "m_ToggleObj", dot);
         Host.Set(screen, "m_ScrollViewParent", content);

@@ -9,15 +9,15 @@ public static class SearchPanel
 {
     public static OnlinePlayerDataManager AddTo(Transform parent)
     {
-        OnlinePlayerDataManager manager = B.Add<OnlinePlayerDataManager>("OnlinePlayerDataManager", parent);
-        GameObject panel = B.Go("onlineMultiplyerPanel", manager.transform, false);
+        OnlinePlayerDataManager manager = SceneBuilder.Add<OnlinePlayerDataManager>("OnlinePlayerDataManager", parent);
+        GameObject panel = SceneBuilder.Go("onlineMultiplyerPanel", manager.transform, false);
         Layout(panel.transform, "Two_Player", 2);
         Layout(panel.transform, "Three_Player", 3);
         Layout(panel.transform, "Four_Player", 4);
-        B.Add<Text>("lblTimeOut", panel.transform, false);
+        SceneBuilder.Add<Text>("lblTimeOut", panel.transform, false);
         manager.onlineMultiplyerPanel = panel;
-        manager.txtconnection = B.Text("txtconnection", panel.transform);
-        manager.initializingPanel = B.Go("initializingPanel", panel.transform, false);
+        manager.txtconnection = SceneBuilder.Text("txtconnection", panel.transform);
+        manager.initializingPanel = SceneBuilder.Go("initializingPanel", panel.transform, false);
         manager.defaultSprite = Host.BlankSprite("defaultPlayer");
         return manager;
     }
@@ -25,15 +25,15 @@ public static class SearchPanel
     // One room-size layout: timer, online count and a card per player (slot 1 is the local player).
     static void Layout(Transform panel, string name, int players)
     {
-        GameObject layout = B.Go(name, panel, false);
-        B.Text("lblTime", B.Go("Time_Background", layout.transform, false).transform);
-        B.Text("PlayersOnline", B.Go("Treaser_Box", layout.transform).transform);
+        GameObject layout = SceneBuilder.Go(name, panel, false);
+        SceneBuilder.Text("lblTime", SceneBuilder.Go("Time_Background", layout.transform, false).transform);
+        SceneBuilder.Text("PlayersOnline", SceneBuilder.Go("Treaser_Box", layout.transform).transform);
         for (int i = 1; i <= players; i++)
         {
-            Transform card = B.Go("PlayerData" + i, layout.transform).transform;
-            B.Text("lblName", card);
-            B.Image("Photo", card, "defaultPlayer");
-            ImageScroller scroller = B.Image("ImageScroller", card, "avatar0").gameObject.AddComponent<ImageScroller>();
+            Transform card = SceneBuilder.Go("PlayerData" + i, layout.transform).transform;
+            SceneBuilder.Text("lblName", card);
+            SceneBuilder.Image("Photo", card, "defaultPlayer");
+            ImageScroller scroller = SceneBuilder.Image("ImageScroller", card, "avatar0").gameObject.AddComponent<ImageScroller>();
             for (int s = 0; s < 4; s++)
             {
                 scroller.sprites.Add(Host.BlankSprite("avatar" + s));

@@ -8,7 +8,7 @@ public static class SplashScene
 {
     public static void Build()
     {
-        GameObject game = B.Go("GameControler");
+        GameObject game = SceneBuilder.Go("GameControler");
         game.AddComponent<GameControler>().With(g =>
         {
             g.HindiFont = new Font("HindiFont");
@@ -17,8 +17,8 @@ public static class SplashScene
         game.AddComponent<WebServicesConstants>();
         game.AddComponent<WebServices>();
         game.AddComponent<WebSocketController>();
-        Splash splash = B.Add<Splash>("Splash", null);
-        splash.loading = B.Go("Loading", splash.transform);
+        Splash splash = SceneBuilder.Add<Splash>("Splash", null);
+        splash.loading = SceneBuilder.Go("Loading", splash.transform);
         splash.secondSprite = Host.BlankSprite("splash");
     }
 }

@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -62,6 +63,8 @@ public class CoinsRewardsTests
         Assert.Equal((coins + 200).ToString(), Txt("TopBar/Coins"));
         Assert.Equal(0, Go("DailyRewardPanel/Rewards").transform.childCount);
         Assert.False(Go("DailyRewardPanel").activeSelf);
+        Assert.Throws<ArgumentException>(() => Tap("DailyRewardPanel/ClaimButton"));
+        Assert.Equal(coins + 200, Coins);
         Assert.Empty(Host.Errors);
 
         RGAdSupportManager.VideoAdLoaded = false;
@@ -85,6 +88,8 @@ public class CoinsRewardsTests
         Host.Run(0.3f);
         Assert.True(Go(W).activeSelf);
         Assert.Equal(coins.ToString(), Txt("TopBar/Coins"));
+        Assert.Throws<ArgumentException>(() => Tap(W + "/SpinButton"));
+        Host.Run(7f);
         Assert.Equal(coins, Coins);
         Assert.Empty(Host.Errors);
     }
@@ -99,9 +104,9 @@ public class CoinsRewardsTests
         Spin(wheel);
         Tap(R + "/CollectButton");
         Host.Run(0.3f);
-        Application.HostReachability = NetworkReachability.NotReachable;
+        TestGame.Do("offline");
         Tap(W + "/WatchVideoButton");
-        Application.HostReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+        TestGame.Do("online");
         Assert.True(Go("MessagePopup").activeSelf);
         Assert.False(wheel.isSpinning);
         Assert.Equal(3, RGAdSupportManager.Free_Spin_cap_value);
@@ -150,7 +155,7 @@ public class CoinsRewardsTests
         Assert.Equal(coins.ToString(), Txt("TopBar/Coins"));
         Assert.True(em.CoinCollect2.activeSelf);
         Assert.False(em.RewardScreen.activeSelf);
-        Tap("RewardScreen/ClaimButton");
+        TestGame.Do("tap Canvas/MainMenu ClaimedReward");
         Assert.Equal(coins, Coins);
         em.isFixedRateVideo = true;
         em.ShowVideoReward(true);
@@ -176,8 +181,13 @@ public class CoinsRewardsTests
             Assert.Equal(items.Single(p => p.Id == id).localizedPriceString, Txt("StoreScreen/Product" + i + "/" + id));
         }
         int coins = Coins;
+        Tap("Buttons/Store");
         Tap("StoreScreen/Product0");
         Assert.True(Go("FailedPopup").activeSelf);
+        foreach (string line in new[] { "Canvas/MainMenu InAppSuccessEvent noads", "Canvas/MainMenu SendMessage InAppSuccessEvent", "GameControler UpdateCoinPurchase 50000" })
+        {
+            Assert.Throws<ArgumentException>(() => TestGame.Do("tap " + line));
+        }
         Assert.Equal(coins, Coins);
         Unibill.Unibiller.CompletePurchaseForTest(items[0]);
         Assert.Equal(coins + 50000, Coins);

@@ -24,7 +24,6 @@ public class MenuProfileTests
 
     static string Field() { return F(Pop + "NameInput").GetComponent<InputField>().text; }
 
-    static void Offline() { Application.HostReachability = NetworkReachability.NotReachable; }
 
     static bool Registered(int id = 0) { return Host.RunUntil(() => id == 0 ? G.USER_ID > 0 : G.USER_ID == id, 5f); }
 
@@ -116,7 +115,7 @@ public class MenuProfileTests
         Assert.Equal((false, true), (Facebook.Unity.FB.IsLoggedIn, On(Pop + "LoginButton")));
         // Registered again by the device alone: the guest's account.
         Assert.True(Registered(guest));
-        Offline();
+        TestGame.Do("offline");
         Tap("FBlogin");
         Assert.False(Facebook.Unity.FB.IsLoggedIn);
         Assert.StartsWith("Unable to connect", F("MessagePopup/Message").GetComponent<Text>().text);
@@ -157,7 +156,7 @@ public class MenuProfileTests
         Tap("LikeOnFacebook");
         Assert.Contains(AndroidJavaObject.Log, l => l.EndsWith("getInstalledPackages(0)"));
         Assert.Equal(new[] { "https://www.facebook.com/examplestudio/" }, Application.OpenedUrls);
-        Offline();
+        TestGame.Do("offline");
         Tap("LikeOnFacebook");
         Assert.Single(Application.OpenedUrls);
         Assert.True(On("MessagePopup"));

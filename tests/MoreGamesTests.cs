@@ -13,7 +13,7 @@ public class MoreGamesTests
     static RGMoreGameManger Launch(string dataPath)
     {
         Host.Reset(dataPath);
-        Host.RegisterScene("MainMenu", () => MoreGames.AddTo(B.Go("Canvas").transform));
+        Host.RegisterScene("MainMenu", () => MoreGames.AddTo(SceneBuilder.Go("Canvas").transform));
         Host.LoadScene("MainMenu");
         Host.Frame();
         return RGMoreGameManger.Instance;

@@ -240,7 +240,6 @@ public class OnlinePlayTests
 
             TestGame.Do("tap Canvas/Chat sendInputFieldData");
             TestGame.Do("type Canvas/Chat/InputField BADWORD and nasty! or nasty");
-            TestGame.Do("tap Canvas/Chat RemoveBadWordsOne");
             Assert.Equal("*** and nasty! or ***", input.text);
             TestGame.Do("tap Canvas/Chat sendInputFieldData");
             Assert.True(Host.RunUntil(() => bob.Texts("SHOW_MESSAGE").Length == 2, 5f));

@@ -110,18 +110,25 @@ public class ServicesTests
         Assert.Contains(AndroidJavaObject.Log, l => l.EndsWith(".setPrimaryClip(android.content.ClipData.newPlainText)"));
 
         AndroidJavaObject.Log.Clear();
-        RGSocialShare.Initialize();
         RGSocialShare share = Object.FindObjectOfType<RGSocialShare>();
         share.StartCoroutine(RGSocialShare.CaptureScreenShot("Score", "Shot"));
         Host.Frame();
         Assert.Contains(AndroidJavaObject.Log, l => l.Contains("OnSocialShareImageText(") && l.Contains("Score, Shot, iVBOR"));
 
-        List<string> seen = new List<string>();
-        RGSocialShare.onPlatformSelect = s => seen.Add("select " + s);
-        RGSocialShare.onSocialShareClose = s => seen.Add("close " + s);
-        share.gameObject.SendMessage("OnSocialShareComplete", "mail");
-        share.gameObject.SendMessage("OnSocialShareDismiss", "back");
-        Assert.Equal(new[] { "select mail", "close back" }, seen);
+        // The device's answers reach the menu scene's handlers.
+        System.IO.TextWriter output = System.Console.Out;
+        System.IO.StringWriter seen = new System.IO.StringWriter();
+        System.Console.SetOut(seen);
+        try
+        {
+            TestGame.Do("tap RGSocialShare SendMessage OnSocialShareComplete com.example.mail");
+            TestGame.Do("tap RGSocialShare SendMessage OnSocialShareDismiss back");
+        }
+        finally
+        {
+            System.Console.SetOut(output);
+        }
+        Assert.Equal("share: sent with com.example.mail\nshare: closed back\n", seen.ToString().Replace("\r", string.Empty));
         Assert.Empty(Host.Errors);
     }
 

@@ -98,9 +98,9 @@ public class TextAndScreensTests
     {
         TestGame.Boot();
         Buttoneffect effect = Object.FindObjectOfType<Buttoneffect>();
-        Press("btngetcoin", true);
+        TestGame.Do("press btngetcoin down");
         Assert.True(effect.selectedButton.activeSelf);
-        Press("btngetcoin", false);
+        TestGame.Do("press btngetcoin up");
         Assert.False(effect.selectedButton.activeSelf);
         Animation anim = Object.FindObjectOfType<TestScript>().anim;
         TestGame.Do("key F1");
@@ -141,21 +141,6 @@ public class TextAndScreensTests
         Assert.Empty(Host.Errors);
     }
 
-    static void Press(string button, bool down)
-    {
-        if (down)
-        {
-            Input.HostMouseDown(0);
-            Input.HostButtonDown(button);
-        }
-        else
-        {
-            Input.HostMouseUp(0);
-            Input.HostButtonUp(button);
-        }
-        Host.Frame();
-    }
-
     [Fact]
     public void HighlightNeedsTheMouseAndANamedButtonAndTheWheelReopensOnlyWhenAllowed()
     {
@@ -166,12 +151,12 @@ public class TextAndScreensTests
         Input.HostMouseDown(0);
         Host.Frame();
         Assert.False(selected.activeSelf);
-        Press("btngift", true);
+        TestGame.Do("press btngift down");
         Assert.True(selected.activeSelf);
         Input.HostMouseUp(0);
         Host.Frame();
         Assert.True(selected.activeSelf);
-        Press("btngift", false);
+        TestGame.Do("press btngift up");
         Assert.False(selected.activeSelf);
         DestroyObj spin = BGAnimationHandller.SharedInstance.uptoDown.GetComponentInChildren<DestroyObj>();
         GameObject wheel = EventManage.SharedInstance.WheelScreen;

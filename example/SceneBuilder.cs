@@ -6,7 +6,7 @@ using UnityEngine.UI;
 /// Small builder for the scenes: objects by name under a parent, with the UI parts the scripts
 /// look up, and blank placeholder art.
 /// </summary>
-public static class B
+public static class SceneBuilder
 {
     public static GameObject Go(string name, Transform parent = null, bool active = true)
     {
