@@ -28,6 +28,7 @@ public class SetTimerForSpinWheel : MonoBehaviour
             Debug.Log("Spin timer resumed, ends at " + saved);
             endTime = saved;
             isRunning = true;
+            timerObj.SetActive(true);
             UpdateTimer();
         }
     }

@@ -41,6 +41,7 @@ public class VideoReward : MonoBehaviour {
 		EventManage.SharedInstance.CoinCollect2.gameObject.SetActive (true);
 		EventManage.SharedInstance.CoinCollect2.GetComponent<AudioSource> ().Play ();
 		GameControler.SharedInstance.UpdateCoin (GameControler.SharedInstance.addValue);
+		EventManage.SharedInstance.UpdatingCoins ();
 	}
 	public void ClaimedReward(){
 		if (EventManage.SharedInstance.RewardScreen.activeInHierarchy) {

@@ -85,6 +85,9 @@ public class WebServices : MonoBehaviour
         details.userName = PlayerPrefs.GetString("fbname");
         details.countryName = PlayerPrefs.GetString("countryName");
         details.facebookId = isFbLogout ? string.Empty : PlayerPrefs.GetString("fbemail");
+        details.emailId = PlayerPrefs.GetString("emailId");
+        details.password = PlayerPrefs.GetString("password");
+        details.phoneNumber = PlayerPrefs.GetString("MobileNo");
         details.platform = "android";
         details.version = VERSION;
         StartCoroutine(waitForRegister(post(WebServicesConstants.instance.SIGN_UP_LINK, details)));

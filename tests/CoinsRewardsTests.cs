@@ -131,12 +131,16 @@ public class CoinsRewardsTests
         Assert.True(Go(R).activeSelf);
         Assert.Empty(Host.Errors);
 
-        // A new launch after the saved end time: the spin is free again.
+        // A new launch before the saved end time shows the countdown; after it, the spin is free again.
+        Program.Boot(data);
+        Assert.True(Host.RunUntil(() => Host.ActiveSceneName == "MainMenu", 10f));
+        Assert.True(Go("Buttons/Wheel/Timer").activeSelf);
         PlayerPrefs.SetString("spinEndTime", "1");
         Program.Boot(data);
         Assert.True(Host.RunUntil(() => Host.ActiveSceneName == "MainMenu", 10f));
         Host.Run(0.5f);
         Assert.Equal(2, PlayerPrefs.GetInt("isSpin"));
+        Assert.False(Go("Buttons/Wheel/Timer").activeSelf);
         Tap("Buttons/Wheel");
         Assert.True(Go(W + "/SpinButton").GetComponent<Button>().interactable);
         Assert.Empty(Host.Errors);
@@ -165,6 +169,7 @@ public class CoinsRewardsTests
         em.FBRewardScreen.SetActive(true);
         Tap("FBRewardScreen/ClaimButton");
         Assert.Equal(coins += gc.addValue, Coins);
+        Assert.Equal(coins.ToString(), Txt("TopBar/Coins"));
         VideoReward.SharedInstance.ShowRewardMsg("Win 500");
         Assert.Equal("Win 500", Txt("RewardScreen/RewardText"));
         Assert.Empty(Host.Errors);

@@ -195,6 +195,15 @@ public class TextAndScreensTests
         Assert.Equal("Bob", PlayerPrefs.GetString("fbname"));
         Assert.Equal("secret2", PlayerPrefs.GetString("password"));
         Assert.Equal("bob2@example.com", PlayerPrefs.GetString("emailId"));
+        // Registration hands the server what the forms saved.
+        TestGame.Do("tap Canvas/MainMenu uploadUserData");
+        Assert.True(Host.RunUntil(() => GameControler.SharedInstance.USER_ID > 0, 5f));
+        using (System.Net.Http.HttpClient http = new System.Net.Http.HttpClient())
+        {
+            string body = "{\"userId\":\"" + GameControler.SharedInstance.USER_ID + "\"}";
+            string user = http.PostAsync(TestGame.ServerUrl + "users/getuserdetails", new System.Net.Http.StringContent(body)).Result.Content.ReadAsStringAsync().Result;
+            Assert.Contains("\"emailId\":\"bob2@example.com\",\"phoneNumber\":\"9876543210\"", user);
+        }
         Assert.Empty(Host.Errors);
     }
 
