@@ -117,7 +117,11 @@ public class FBholder : UnityEngine.MonoBehaviour
 
 	private void SetInit()
 	{
-		UnityEngine.PlayerPrefs.SetInt("ProfilePictureSource", 0);
+		// A player still logged in to Facebook keeps the picture source chosen last.
+		if (!Facebook.Unity.FB.IsLoggedIn)
+		{
+			UnityEngine.PlayerPrefs.SetInt("ProfilePictureSource", 0);
+		}
 		UnityEngine.PlayerPrefs.Save();
 		if (Facebook.Unity.FB.IsLoggedIn && UnityEngine.PlayerPrefs.GetInt("ProfilePictureSource", 0) == 1)
 		{
@@ -191,19 +195,26 @@ public class FBholder : UnityEngine.MonoBehaviour
 		{
 			EventManage.SharedInstance.showLoadingScreen(enable: true);
 		}
-		// Login must not be attempted on an SDK that was never initialised, which happens when
-		// Start ran offline.
-		if (!Facebook.Unity.FB.IsLoggedIn)
-		{
-			Facebook.Unity.FB.Init(SetInit, OnHideUnity);
-		}
 		string[] permissions = new string[3]
 		{
 			"user_friends",
 			"email",
 			"user_likes"
 		};
-		Facebook.Unity.FB.LogInWithReadPermissions(permissions, AuthCallBack);
+		// Login must not be attempted on an SDK that was never initialised, which happens when
+		// Start ran offline: the SDK is initialised once and login is asked for when that is done.
+		if (!Facebook.Unity.FB.IsInitialized)
+		{
+			Facebook.Unity.FB.Init(delegate
+			{
+				SetInit();
+				Facebook.Unity.FB.LogInWithReadPermissions(permissions, AuthCallBack);
+			}, OnHideUnity);
+		}
+		else
+		{
+			Facebook.Unity.FB.LogInWithReadPermissions(permissions, AuthCallBack);
+		}
 		// The bonus-coin flag is set as soon as login is asked for, before the result is known.
 		UnityEngine.PlayerPrefs.SetInt("isBonusCoin", 1);
 	}
@@ -352,6 +363,7 @@ public class FBholder : UnityEngine.MonoBehaviour
 		{
 			profilePic = UnityEngine.Sprite.Create(www.texture, new UnityEngine.Rect(0f, 0f, www.texture.width, www.texture.height), default(UnityEngine.Vector2));
 			profilePic.name = "Facebook_Profile";
+			UnityEngine.PlayerPrefs.SetInt("ProfilePictureSource", 1);
 			profile_picture.GetComponent<UnityEngine.UI.Image>().sprite = profilePic;
 			if (updateProfileScreen.activeInHierarchy)
 			{
@@ -499,7 +511,8 @@ public class FBholder : UnityEngine.MonoBehaviour
 			UnityEngine.Debug.Log("Name  ......  " + text + " playName = " + UnityEngine.PlayerPrefs.GetString("fbname", string.Empty));
 		}
 		// Whatever is typed in the field overwrites the stored name, including the guest name made
-		// just above, unless the field is empty.
+		// just above, unless the field is empty. Listed bad words are masked before it is saved.
+		RemoveBadWordsOne();
 		string text2 = NameInput.text;
 		if (text2 != string.Empty)
 		{
@@ -523,9 +536,6 @@ public class FBholder : UnityEngine.MonoBehaviour
 		// The screenshot is delayed one second and skipped if the profile screen has been reopened
 		// in the meantime.
 		StartCoroutine("WaitForShotScreen");
-		// The filter runs after the name has already been saved and uploaded, so it only changes
-		// what the field shows.
-		RemoveBadWordsOne();
 	}
 
 	public void UpdatePic()
@@ -681,10 +691,11 @@ public class FBholder : UnityEngine.MonoBehaviour
 				// entry exactly, so mixed-case entries in the list can never match.
 				if (allWords[j].ToUpper() == (string)GameControler.badWordsData["Words"][i] || allWords[j].ToLower() == (string)GameControler.badWordsData["Words"][i])
 				{
-					// The name field is set from the single matching word with the listed entry
-					// replaced by underscores, ignoring case; for "Bob X" with X listed, the field
-					// becomes "___".
-					NameInput.text = System.Text.RegularExpressions.Regex.Replace(allWords[j], (string)GameControler.badWordsData["Words"][i], "___", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+					// The matching word has the listed entry replaced by underscores, ignoring case,
+					// and the other words stay; for "Bob X" with X listed, the field becomes
+					// "Bob ___".
+					allWords[j] = System.Text.RegularExpressions.Regex.Replace(allWords[j], (string)GameControler.badWordsData["Words"][i], "___", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+					NameInput.text = string.Join(" ", allWords);
 				}
 			}
 		}

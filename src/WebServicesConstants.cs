@@ -159,8 +159,8 @@ public class WebServicesConstants : MonoBehaviour
     {
         instance = this;
 
-        baseURL = "http://203.0.113.10:8080/ludo/";
-        socketBaseUrl = "ws://203.0.113.10:8080/ludo/";
+        baseURL = "https://203.0.113.10:8080/ludo/";
+        socketBaseUrl = "wss://203.0.113.10:8080/ludo/";
         // The server's address comes from the setting GAME_SERVER_URL when it is given.
         string serverUrl = System.Environment.GetEnvironmentVariable("GAME_SERVER_URL");
         if (!string.IsNullOrEmpty(serverUrl))

@@ -25,6 +25,24 @@ public class MenuProfileTests
     static string Field() { return F(Pop + "NameInput").GetComponent<InputField>().text; }
 
 
+    static string Logged(System.Action action)
+    {
+        System.IO.TextWriter error = System.Console.Error;
+        System.IO.StringWriter seen = new System.IO.StringWriter();
+        System.Console.SetError(seen);
+        Debug.Quiet = false;
+        try
+        {
+            action();
+        }
+        finally
+        {
+            System.Console.SetError(error);
+            Debug.Quiet = true;
+        }
+        return seen.ToString();
+    }
+
     static bool Registered(int id = 0) { return Host.RunUntil(() => id == 0 ? G.USER_ID > 0 : G.USER_ID == id, 5f); }
 
     [Fact]
@@ -70,7 +88,7 @@ public class MenuProfileTests
         Assert.Equal(guest, P("fbname"));
         TestGame.Do("type Canvas/MainMenu/" + Pop + "NameInput BadWord");
         Click(Pop + "ContinueButton");
-        Assert.Equal(("BadWord", "___", false, GameStates.MAINMENU), (P("fbname"), Field(), On("ProfileScreen"), G.gameStates));
+        Assert.Equal(("___", "___", false, GameStates.MAINMENU), (P("fbname"), Field(), On("ProfileScreen"), G.gameStates));
         Assert.True(Registered());
         Assert.Equal(G.USER_ID, PlayerPrefs.GetInt("USER_ID"));
         Assert.True(Host.RunUntil(() => G.day > 0, 5f));
@@ -105,7 +123,8 @@ public class MenuProfileTests
         Assert.True(Registered());
         int guest = G.USER_ID;
         Tap("toggleLoginScreen True");
-        Click("LoginScreen/FacebookButton");
+        // The SDK, initialised at start, is not initialised again by the login.
+        Assert.DoesNotContain("FB.Init", Logged(() => Click("LoginScreen/FacebookButton")));
         Assert.True(Host.RunUntil(() => G.USER_ID != guest, 5f));
         Assert.Equal(("Sample Player", "1000000000000001", "Facebook_Profile", false), (P("fbname"), P("fbemail"), Sprite("TopBar/ProfilePicture"), On("LoginScreen")));
         Assert.EndsWith("FacebookPicture.png", P("facebookProfileUrl"));

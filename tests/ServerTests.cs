@@ -35,6 +35,13 @@ public class ServerTests
         Assert.Equal(ws + "ludogame", urls.SOCKET_ADDRESS);
         Assert.Equal(ws + "ludogameWithFriends", urls.SOCKET_PLAY_WITH_FRIENDS_ADDRESS);
         Assert.Equal(http + "users/registerUser", urls.SIGN_UP_LINK);
+        // Without the setting, the built-in address is reached over TLS only.
+        Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
+        urls.SendMessage("Awake");
+        Environment.SetEnvironmentVariable("GAME_SERVER_URL", http);
+        Assert.StartsWith("https://", urls.SIGN_UP_LINK);
+        Assert.StartsWith("wss://", urls.SOCKET_ADDRESS);
+        urls.SendMessage("Awake");
         Assert.Empty(Host.Errors);
     }
 

@@ -1,4 +1,4 @@
-// Stand-in for the sign-in SDK (Facebook.Unity): FB.Init, IsLoggedIn, LogInWithReadPermissions, API, LogOut.
+// Stand-in for the sign-in SDK (Facebook.Unity): FB.Init, IsInitialized, IsLoggedIn, LogInWithReadPermissions, API, LogOut.
 // Logs in the user of FacebookProfile.json (copied to the output folder Facebook/) and answers the
 // graph requests "me?fields=..." and "me/picture..." from it. Callbacks are called at once.
 using System;
@@ -29,9 +29,12 @@ namespace Facebook.Unity
 
         public static bool IsLoggedIn { get; private set; }
 
+        public static bool IsInitialized { get; private set; }
+
         public static void Init(InitDelegate onInitComplete, HideUnityDelegate onHideUnity)
         {
             Debug.Log("FB.Init");
+            IsInitialized = true;
             if (onInitComplete != null)
             {
                 onInitComplete();
