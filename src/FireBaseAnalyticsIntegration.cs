@@ -117,7 +117,7 @@ public class FireBaseAnalyticsIntegration : MonoBehaviour {
         {
             FirebaseAnalytics.LogEvent("progress",//EVENT NAME
                                     "percent",
-                                    0.4f);
+                                    value);
         }
     }
 
@@ -127,7 +127,7 @@ public class FireBaseAnalyticsIntegration : MonoBehaviour {
         {
             FirebaseAnalytics.LogEvent(FirebaseAnalytics.EventPostScore,
                                    FirebaseAnalytics.ParameterScore,
-                                   42);
+                                   value);
         }
     }
 
@@ -170,7 +170,7 @@ public class FireBaseAnalyticsIntegration : MonoBehaviour {
         // dependency check completes are lost.
         if (isReady)
        {
-            Debug.LogError(Event + "--" + Parameter + "--" + Param_1 + "--" + Param_2 + "--" + Param_3 + "---" + Param_4 + "--" + Param_5 + "--" + Param_6 + "--" + Currency_Id + "--" + GameControler.SharedInstance.currentWiningPrice + "--" + GameControler.TotalCoins);
+            Debug.LogError(Event + "--" + Parameter + "--" + Param_1 + "--" + Param_2 + "--" + Param_3 + "---" + Param_4 + "--" + Param_5 + "--" + Param_6 + "--" + Currency_Id + "--" + Currency_Value + "--" + Account_Balance);
              FirebaseAnalytics.LogEvent(Event,
              new Parameter("Parameter", Parameter),
              new Parameter("Param_1", Param_1),
@@ -184,8 +184,8 @@ public class FireBaseAnalyticsIntegration : MonoBehaviour {
              new Parameter("Param_9", Param_9),
              new Parameter("Param_10", Param_10),
              new Parameter("Currency_Id", Currency_Id),
-             new Parameter("Currency_Value", GameControler.SharedInstance.currentWiningPrice),
-             new Parameter("Account_Balance", GameControler.TotalCoins));
+             new Parameter("Currency_Value", Currency_Value),
+             new Parameter("Account_Balance", Account_Balance));
 
         }
     }

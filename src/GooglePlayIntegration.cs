@@ -192,7 +192,7 @@ public class GooglePlayIntegration : MonoBehaviour
 		{
 			if (Social.localUser.authenticated)
 			{
-				PlayGamesPlatform.Instance.ShowLeaderboardUI();
+				PlayGamesPlatform.Instance.ShowLeaderboardUI("CgkIhdah2-cZEAIQGg");
 				return;
 			}
 			Social.localUser.Authenticate(delegate(bool success)
@@ -203,7 +203,7 @@ public class GooglePlayIntegration : MonoBehaviour
 					{
 						EventManage.SharedInstance.showSignOutButton();
 					}
-					PlayGamesPlatform.Instance.ShowLeaderboardUI();
+					PlayGamesPlatform.Instance.ShowLeaderboardUI("CgkIhdah2-cZEAIQGg");
 				}
 			});
 		}

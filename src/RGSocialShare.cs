@@ -116,7 +116,7 @@ public class RGSocialShare: MonoBehaviour
     {
         // The config is read again on every share. Spaces are removed, so "a, b" becomes "a,b". A
         // single entry gets a trailing comma, so "a" becomes "a,".
-        bundlesCsv = PluginsManager.GetFileData(socialFileName);
+        bundlesCsv = PluginsManager.GetFileData(socialFileName) ?? string.Empty;
         if (bundlesCsv != null)
         {
             bundlesCsv = bundlesCsv.Replace(" ", string.Empty);
@@ -130,7 +130,7 @@ public class RGSocialShare: MonoBehaviour
 
     public static void ShareVideoToAll(string filePath, string textMessage, string title)
     {
-        bundlesCsv = PluginsManager.GetFileData(socialFileName);
+        bundlesCsv = PluginsManager.GetFileData(socialFileName) ?? string.Empty;
         bundlesCsv = bundlesCsv.Replace(" ", string.Empty);
         if (!bundlesCsv.Contains(","))
         {
@@ -145,7 +145,7 @@ public class RGSocialShare: MonoBehaviour
         // 4 characters.
         string filePath = Convert.ToBase64String(bytesArray);
 
-        bundlesCsv = PluginsManager.GetFileData(socialFileName);
+        bundlesCsv = PluginsManager.GetFileData(socialFileName) ?? string.Empty;
         if (bundlesCsv != null)
         {
             bundlesCsv = bundlesCsv.Replace(" ", string.Empty);
@@ -173,6 +173,7 @@ public class RGSocialShare: MonoBehaviour
         tex.ReadPixels(new Rect(0, 0, width, height), 0, 0);
         tex.Apply();
         byte[] bytes = tex.EncodeToPNG();
+        Destroy(tex);
         if (bytes != null)
         {
             ShareImageToAll(bytes, textMessage, title);

@@ -62,10 +62,11 @@ public class ZaprVideoAdPlugin : MonoBehaviour
     private string userGender = null;
 
     /// <summary>
-    /// The native plugin object is created once here, and every later call goes through this one
-    /// Java instance together with the current Unity activity.
+    /// The native plugin object is created once here, when the engine wakes the component, and
+    /// every later call goes through this one Java instance together with the current Unity
+    /// activity.
     /// </summary>
-    public ZaprVideoAdPlugin()
+    private void Awake()
     {
         AndroidJavaClass classJavaUnityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
         activityContext = classJavaUnityPlayer.GetStatic<AndroidJavaObject>("currentActivity");

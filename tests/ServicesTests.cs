@@ -72,15 +72,16 @@ public class ServicesTests
         analytics.LogEvent(0.5f);
         analytics.LogEvent(3);
         analytics.LogEvent("Share", "Platform", "mail");
-        analytics.LogEvent("Online_Multiplayer_Start", "Room", "100", "2");
+        analytics.LogEvent("Online_Multiplayer_Start", "Room", "100", "2", Currency_Value: -100, Account_Balance: 900);
         Assert.Equal(new[] { "login", "progress", "post_score", "Share", "Online_Multiplayer_Start" }, Names().Skip(before));
-        LoggedEvent last;
+        LoggedEvent[] sent;
         lock (FirebaseAnalytics.Events)
         {
-            last = FirebaseAnalytics.Events.Last();
+            sent = FirebaseAnalytics.Events.Skip(before).ToArray();
         }
-        Assert.Equal("300", last.Parameters.Single(p => p.Name == "Currency_Value").Value.ToString());
-        Assert.Equal("100", last.Parameters.Single(p => p.Name == "Param_1").Value.ToString());
+        // Each overload sends the values it is given.
+        Assert.Equal((0.5, 3L), ((double)sent[1].Parameters.Single().Value, System.Convert.ToInt64(sent[2].Parameters.Single().Value)));
+        Assert.Equal(new[] { "100", "-100", "900" }, new[] { "Param_1", "Currency_Value", "Account_Balance" }.Select(n => sent[4].Parameters.Single(p => p.Name == n).Value.ToString()));
     }
 
     static List<string> Names()
@@ -105,6 +106,20 @@ public class ServicesTests
         Assert.Contains(AndroidJavaObject.Log, l => l.EndsWith("OnSocialShareImageText(com.unity3d.player.UnityPlayer.currentActivity.getApplicationContext, Look, Pic, AQID, " + RGSocialShare.bundlesCsv + ")"));
         RGSocialShare.ShareVideoToAll("clip.mp4", "Watch", "Video");
         Assert.Contains(AndroidJavaObject.Log, l => l.Contains("OnSocialShareVideoText(") && l.Contains("Watch, Video, clip.mp4"));
+        // Without the config file, shares still reach the device.
+        string resources = Resources.RootPath;
+        Resources.RootPath = System.IO.Path.GetTempPath();
+        try
+        {
+            RGSocialShare.ShareTextToAll("Hi", "T");
+            RGSocialShare.ShareImageToAll(new byte[] { 1 }, "Hi", "I");
+            RGSocialShare.ShareVideoToAll("v.mp4", "Hi", "V");
+        }
+        finally
+        {
+            Resources.RootPath = resources;
+        }
+        Assert.Equal(3, AndroidJavaObject.Log.Count(l => l.Contains(", Hi, ")));
         RGSocialShare.CopyTextToClipboard("code 42");
         Assert.Contains(AndroidJavaObject.Log, l => l.EndsWith("newPlainText(simple text, code 42)"));
         Assert.Contains(AndroidJavaObject.Log, l => l.EndsWith(".setPrimaryClip(android.content.ClipData.newPlainText)"));
