@@ -245,10 +245,10 @@ public class FortuneWheelResult : MonoBehaviour
                 break;
         }
 
-        // A zero payout returns before WinCoin, so no coins are added and the result panel is not
-        // shown.
+        // A zero payout adds no coins, but the spin still ends through WinCoin.
         if (getCoin == 0)
         {
+            WinCoin();
             return;
         }
         // Flag is raised before UpdateCoin and cleared again in WaitCollect.
@@ -420,7 +420,7 @@ public class FortuneWheelResult : MonoBehaviour
             if (MessageScript.SharedInstance != null)
             {
                 Debug.Log("Enter in fb login...");
-                MessageScript.SharedInstance.showConnectionMessage(GameControler.SharedInstance.textData["resultObject"]["ServerConectionValidationHeading"][0].ToString(), GameControler.SharedInstance.textData["resultObject"]["ServerConectionValidationHeading"][0].ToString());
+                MessageScript.SharedInstance.showConnectionMessage(GameControler.SharedInstance.textData["resultObject"]["InternetConectionValidation"][0].ToString(), GameControler.SharedInstance.textData["resultObject"]["ServerConectionValidationHeading"][0].ToString());
             }
             return;
         }
@@ -449,8 +449,8 @@ public class FortuneWheelResult : MonoBehaviour
 
     /// <summary>
     /// With an ad loaded, the free-spin label shows only when the timer has run out and the ad
-    /// button was never activated; otherwise the ad is offered. The visibility is checked again 0.2
-    /// s later.
+    /// button was never activated; otherwise the ad is offered when isShow is true and hidden when
+    /// it is false. The visibility is checked again 0.2 s later.
     /// </summary>
     public void ActiveAdBtn(bool isShow)
     {
@@ -477,7 +477,7 @@ public class FortuneWheelResult : MonoBehaviour
             }
             else
             {
-                btnwatchVideo.SetActive(true);
+                btnwatchVideo.SetActive(false);
                 SetTimerForSpinWheel.instance.txtfreeSpin.SetActive(false);
                 SetTimerForSpinWheel.instance.txtspinAgain.SetActive(true);
             }

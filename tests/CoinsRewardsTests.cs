@@ -91,6 +91,15 @@ public class CoinsRewardsTests
         Assert.Throws<ArgumentException>(() => Tap(W + "/SpinButton"));
         Host.Run(7f);
         Assert.Equal(coins, Coins);
+
+        // A sector worth nothing still ends the spin: no coins, the back button comes back.
+        foreach (Text label in wheel.Circle.GetComponentsInChildren<Text>())
+        {
+            label.text = "0";
+        }
+        wheel.TurnWheel();
+        Host.Run(6.5f);
+        Assert.Equal((false, true, coins), (wheel.isSpinning, wheel.backbtn.gameObject.activeSelf, Coins));
         Assert.Empty(Host.Errors);
     }
 
