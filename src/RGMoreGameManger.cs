@@ -209,9 +209,10 @@ public class RGMoreGameManger : MonoBehaviour
     void ReadConfigFile()
     {
         string strConfigDataJsonFormat = PluginsManager.GetFileData("MoreGames/MoreGameConfig.txt");
+        // Without the file the config keeps its defaults.
+        m_MoreGameConfig = ScriptableObject.CreateInstance<RGMoreGameConfig>();
         if (strConfigDataJsonFormat != null)
         {
-            m_MoreGameConfig = new RGMoreGameConfig();
             JsonUtility.FromJsonOverwrite(strConfigDataJsonFormat, m_MoreGameConfig);
         }
     }
@@ -240,7 +241,7 @@ public class RGMoreGameManger : MonoBehaviour
             if (m_ObjMoreGames == null)
             {
                 m_ObjMoreGames = Instantiate(m_objMoreGamesHPrefab);
-                m_ObjMoreGames.name = m_objMoreGamesVPrefab.name;
+                m_ObjMoreGames.name = m_objMoreGamesHPrefab.name;
             }
         }
         
@@ -293,7 +294,7 @@ public class RGMoreGameManger : MonoBehaviour
             if (m_ObjMoreGames == null)
             {
                 m_ObjMoreGames = Instantiate(m_objMoreGamesHPrefab);
-                m_ObjMoreGames.name = m_objMoreGamesVPrefab.name;
+                m_ObjMoreGames.name = m_objMoreGamesHPrefab.name;
             }
         }
 
@@ -349,7 +350,7 @@ public class RGMoreGameManger : MonoBehaviour
     /// </summary>
     private void ReadNewsFeeds(List<NewsFeed> list)
     {
-        m_MoreGameInfo = new GameInfoSo();
+        m_MoreGameInfo = ScriptableObject.CreateInstance<GameInfoSo>();
         for (int i = 0; i < list.Count; ++i)
         {
             NewsFeed feed = list[i];
@@ -384,7 +385,8 @@ public class RGMoreGameManger : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (Input.GetKey(KeyCode.Space))
+        // Clearing every saved preference with the space key is for testing in the editor only.
+        if (Application.isEditor && Input.GetKey(KeyCode.Space))
         {
             PlayerPrefs.DeleteAll();
         }

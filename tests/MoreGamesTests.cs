@@ -91,6 +91,15 @@ public class MoreGamesTests
             Assert.Equal(2, Dots(manager.m_ObjMoreGames).Length);
             Btn(manager.m_ObjMoreGames, "Close").onClick.Invoke();
         }
+        // Landscape needs only its own prefab and gives the panel its name.
+        Host.Set(manager, "m_objMoreGamesVPrefab", null);
+        (manager.m_MoreGamesOrientation, manager.m_ObjMoreGames) = (MOREGAMES_ORIENTATION.HORIZONTAL, null);
+        manager.ShowMoreGames();
+        Assert.Equal("MoreGamesH", manager.m_ObjMoreGames.name);
+        // The space key in play keeps the saved preferences.
+        TestGame.Do("key Space");
+        Host.Frame();
+        Assert.True(PlayerPrefs.HasKey("RG_MG_INDEX"));
         Assert.Empty(Host.Errors);
     }
 
