@@ -588,14 +588,14 @@ public class ChatingHandller : MonoBehaviour
 
     /// <summary>
     /// The one-second delay comes after the coins are deducted but before the request is sent.
-    /// currentGiftTarget is read only after the wait, so choosing another target in that second
-    /// changes the receiver.
+    /// The receiver is taken before the wait, so choosing another target in that second does not
+    /// change it.
     /// </summary>
     IEnumerator waitForGift(GameObject giftItem)
     {
+        string receiverId = currentGiftTarget.transform.parent.gameObject.transform.parent.gameObject.transform.Find("user_id").GetComponent<Text>().text;
         yield return new WaitForSeconds(1);
         string currentGiftName = giftItem.transform.Find("Gift_Image").gameObject.GetComponent<Image>().sprite.name;
-        string receiverId = currentGiftTarget.transform.parent.gameObject.transform.parent.gameObject.transform.Find("user_id").GetComponent<Text>().text;
 
         // Format is prefix_giftName_senderId_receiverId. showGift splits on "_", so a gift sprite
         // name containing "_" shifts every field after it.

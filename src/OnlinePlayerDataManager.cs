@@ -77,15 +77,15 @@ public class OnlinePlayerDataManager : MonoBehaviour
 			if (((int)currentFrameCount) > deltaTime)
 			{
 				currentTime--;
-                timerText.text= "00:" + currentTime;
+                timerText.text= "00:" + currentTime.ToString("00");
 				deltaTime = ((int)currentFrameCount);
 
                 float height = currentTime / (float)WAITING_TIME;
 
-				// The timeout fires once the count reaches 1, which is 59 ticks after starting
+				// The timeout fires once the count reaches 0, which is 60 ticks after starting
 				// from 60. The count is then pinned at 0. timeOver clears isStartTimer, so this
 				// fires only once per search.
-				if (currentTime <= 1)
+				if (currentTime <= 0)
 				{
 					timeOver();
 					currentTime = 0;

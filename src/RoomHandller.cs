@@ -76,7 +76,7 @@ public class RoomHandller : MonoBehaviour{
 				LogHandller.printNormalText("Multiplayer Bating prices UPDATED ... .");
 
 			}else{
-				LogHandller.printErrorText("Error while geting multiplayer bating  Price error in status. = "+www.error);
+				LogHandller.printErrorText("Error while geting multiplayer bating  Price error in status. = "+www.text);
 				MessageScript.SharedInstance.showMessage(GameControler.SharedInstance.textData["resultObject"]["txtroomdatanotfound"][0].ToString(), GameControler.SharedInstance.textData["resultObject"]["txtroomdataheading"][0].ToString());
 			}
 		}else{
@@ -122,6 +122,11 @@ public class RoomHandller : MonoBehaviour{
 							EventManage.SharedInstance.handleBatings(gm);
 						});
 
+						PlayerPrefs.SetInt(battingkey+count,int.Parse(jsdata["resultObject"][count]["bettingPrize"].ToString()));
+						PlayerPrefs.SetInt(winningKey+count,int.Parse(jsdata["resultObject"][count]["winningPrize"].ToString()));
+						PlayerPrefs.SetInt(secondWinningKey+count,int.Parse(jsdata["resultObject"][count]["secondPlace"].ToString()));
+						PlayerPrefs.SetInt(thirdWinningKey+count,int.Parse(jsdata["resultObject"][count]["thirdPlace"].ToString()));
+
 						Debug.Log("two player bet price   " + int.Parse(jsdata["resultObject"][count]["bettingPrize"].ToString())+" room   "+count);
 						Debug.Log("two player win price 1  " + int.Parse(jsdata["resultObject"][count]["winningPrize"].ToString()));
 					}
@@ -130,7 +135,7 @@ public class RoomHandller : MonoBehaviour{
 				LogHandller.printNormalText("Multiplayer Bating prices UPDATED ... .");
 
 			}else{
-				LogHandller.printErrorText("Error while geting multiplayer bating  Price error in status. = "+www.error);
+				LogHandller.printErrorText("Error while geting multiplayer bating  Price error in status. = "+www.text);
 				MessageScript.SharedInstance.showMessage(GameControler.SharedInstance.textData["resultObject"]["txtroomdatanotfound"][0].ToString(), GameControler.SharedInstance.textData["resultObject"]["txtroomdataheading"][0].ToString());
 			}
 		}else{

@@ -115,6 +115,11 @@ public class ServerTests
         menu.SelectMode("online4");
         Assert.True(Host.RunUntil(() => !menu.loadingScreen.activeSelf, 5f));
         Assert.Equal(four.Select(r => "Room" + r["id"]), list.Cast<Transform>().Select(t => t.name));
+        for (int i = 0; i < four.Count; i++)
+        {
+            Assert.Equal(new[] { "bettingPrize", "winningPrize", "secondPlace", "thirdPlace" }.Select(k => (int)four[i][k]),
+                new[] { "multiplayerBatingPrice", "multiplayerWinningPrice", "multiPlayerSecondWin", "multiPlayerThirdWin" }.Select(k => PlayerPrefs.GetInt(k + i)));
+        }
         Transform last = list.GetChild(four.Count - 1);
         Assert.Equal(four[four.Count - 1]["secondPlace"].ToString(), Label(last, "SecondWinPrice"));
         Assert.Equal(four[four.Count - 1]["thirdPlace"].ToString(), Label(last, "ThirdWinPrice"));
