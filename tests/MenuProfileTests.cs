@@ -25,24 +25,6 @@ public class MenuProfileTests
     static string Field() { return F(Pop + "NameInput").GetComponent<InputField>().text; }
 
 
-    static string Logged(System.Action action)
-    {
-        System.IO.TextWriter error = System.Console.Error;
-        System.IO.StringWriter seen = new System.IO.StringWriter();
-        System.Console.SetError(seen);
-        Debug.Quiet = false;
-        try
-        {
-            action();
-        }
-        finally
-        {
-            System.Console.SetError(error);
-            Debug.Quiet = true;
-        }
-        return seen.ToString();
-    }
-
     static bool Registered(int id = 0) { return Host.RunUntil(() => id == 0 ? G.USER_ID > 0 : G.USER_ID == id, 5f); }
 
     [Fact]
@@ -124,7 +106,7 @@ public class MenuProfileTests
         int guest = G.USER_ID;
         Tap("toggleLoginScreen True");
         // The SDK, initialised at start, is not initialised again by the login.
-        Assert.DoesNotContain("FB.Init", Logged(() => Click("LoginScreen/FacebookButton")));
+        Assert.DoesNotContain("FB.Init", TestGame.Logged(() => Click("LoginScreen/FacebookButton")));
         Assert.True(Host.RunUntil(() => G.USER_ID != guest, 5f));
         Assert.Equal(("Sample Player", "1000000000000001", "Facebook_Profile", false), (P("fbname"), P("fbemail"), Sprite("TopBar/ProfilePicture"), On("LoginScreen")));
         Assert.EndsWith("FacebookPicture.png", P("facebookProfileUrl"));

@@ -61,5 +61,24 @@ public static class TestGame
 
     public static string Do(string line) { return Commands.Execute(line); }
 
+    // What the game logs while the action runs.
+    public static string Logged(Action action)
+    {
+        TextWriter error = Console.Error;
+        StringWriter seen = new StringWriter();
+        Console.SetError(seen);
+        Debug.Quiet = false;
+        try
+        {
+            action();
+        }
+        finally
+        {
+            Console.SetError(error);
+            Debug.Quiet = true;
+        }
+        return seen.ToString();
+    }
+
     public static GameObject Find(string path) { return Commands.Object(path); }
 }

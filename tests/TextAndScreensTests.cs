@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -107,20 +105,7 @@ public class TextAndScreensTests
         Assert.True(anim.isPlaying);
         TestGame.Do("key F2");
         Assert.False(anim.isPlaying);
-        StringWriter log = new StringWriter();
-        TextWriter saved = Console.Error;
-        Debug.Quiet = false;
-        Console.SetError(log);
-        try
-        {
-            Object.FindObjectOfType<SamePlayer>().gameObject.SendMessage("OnCollisionEnter2D", new Collision2D { gameObject = new GameObject("Rival") });
-        }
-        finally
-        {
-            Console.SetError(saved);
-            Debug.Quiet = true;
-        }
-        Assert.Contains("[Log] Rival", log.ToString());
+        Assert.Contains("[Log] Rival", TestGame.Logged(() => Object.FindObjectOfType<SamePlayer>().gameObject.SendMessage("OnCollisionEnter2D", new Collision2D { gameObject = new GameObject("Rival") })));
         BGAnimationHandller bg = BGAnimationHandller.SharedInstance;
         DestroyObj up = bg.uptoDown.GetComponentInChildren<DestroyObj>(), left = bg.righttoleft.GetComponentInChildren<DestroyObj>();
         up.disabledUptop();
