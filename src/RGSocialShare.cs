@@ -117,10 +117,7 @@ public class RGSocialShare: MonoBehaviour
         // The config is read again on every share. Spaces are removed, so "a, b" becomes "a,b". A
         // single entry gets a trailing comma, so "a" becomes "a,".
         bundlesCsv = PluginsManager.GetFileData(socialFileName) ?? string.Empty;
-        if (bundlesCsv != null)
-        {
-            bundlesCsv = bundlesCsv.Replace(" ", string.Empty);
-        }
+        bundlesCsv = bundlesCsv.Replace(" ", string.Empty);
         if (!bundlesCsv.Contains(","))
         {
             bundlesCsv += ",";
@@ -146,10 +143,7 @@ public class RGSocialShare: MonoBehaviour
         string filePath = Convert.ToBase64String(bytesArray);
 
         bundlesCsv = PluginsManager.GetFileData(socialFileName) ?? string.Empty;
-        if (bundlesCsv != null)
-        {
-            bundlesCsv = bundlesCsv.Replace(" ", string.Empty);
-        }
+        bundlesCsv = bundlesCsv.Replace(" ", string.Empty);
         if (!bundlesCsv.Contains(","))
         {
             bundlesCsv += ",";
