@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 8, 9, 10, 18: daily bonus, wheel, video rewards, purchases change TotalCoin once each.
+// Daily bonus, wheel, video rewards, purchases change TotalCoin once each.
 public class CoinsRewardsTests
 {
     const string Menu = "Canvas/MainMenu/", W = "WheelScreen/WheelPanel", R = "WheelScreen/ResultPanel";

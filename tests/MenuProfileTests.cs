@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 1-7 and 11: splash, agreement, logins, avatar, country, like, statistics.
+// Splash, agreement, logins, avatar, country, like, statistics.
 public class MenuProfileTests
 {
     const string Pop = "ProfileScreen/FirstPopup/";

@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Job 19: the more games panel, from the menu's RGMoreGameManger through MoreGameScreen and its banners.
+// The more games panel, from the menu's RGMoreGameManger through MoreGameScreen and its banners.
 public class MoreGamesTests
 {
     // A fresh engine (or a new launch on the same data folder) with the menu's more games part; one frame runs Start.

@@ -7,7 +7,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 5: server addresses (job 26), guest registration (job 3, server half), betting rooms (job 12).
+// Server addresses, guest registration (the server's half), betting rooms.
 public class ServerTests
 {
     static GameControler Game { get { return GameControler.SharedInstance; } }

@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
 
-// Jobs 22-25 (issue 11): localised labels, small screens, input helpers, user forms.
+// Localised labels, small screens, input helpers, user forms.
 public class TextAndScreensTests
 {
     static GameControler Game { get { return GameControler.SharedInstance; } }
