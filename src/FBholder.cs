@@ -184,7 +184,7 @@ public class FBholder : UnityEngine.MonoBehaviour
 		GameControler.SharedInstance.isFacebookProfile = true;
 		if (!WebServices.IfInternetIsConnected())
 		{
-			if ((bool)MessageScript.SharedInstance)
+			if (MessageScript.SharedInstance)
 			{
 				MessageScript.SharedInstance.showConnectionMessage(GameControler.SharedInstance.textData["resultObject"]["ServerConectionValidationHeading"][0].ToString(), GameControler.SharedInstance.textData["resultObject"]["ServerConectionValidationHeading"][0].ToString());
 			}
@@ -258,15 +258,15 @@ public class FBholder : UnityEngine.MonoBehaviour
 			UnityEngine.Debug.Log("ID    " + result.ResultDictionary["id"].ToString());
 			UnityEngine.Debug.Log("Name    " + result.ResultDictionary["name"].ToString());
 			fbData = LitJson.JsonMapper.ToObject(result.RawResult);
-			string uRL = (string)fbData["picture"]["data"]["url"];
-			UnityEngine.PlayerPrefs.SetString("facebookProfileUrl", uRL);
-			StartCoroutine(DownloadProfilePicFromFacebook(uRL));
+			string pictureUrl = (string)fbData["picture"]["data"]["url"];
+			UnityEngine.PlayerPrefs.SetString("facebookProfileUrl", pictureUrl);
+			StartCoroutine(DownloadProfilePicFromFacebook(pictureUrl));
 			fbname = result.ResultDictionary["name"].ToString();
 			UnityEngine.PlayerPrefs.SetString("fbname", fbname);
-			string value = result.ResultDictionary["id"].ToString();
+			string facebookId = result.ResultDictionary["id"].ToString();
 			// The Facebook id, not an email, is stored under the fbemail key; downloadUserProfile
 			// reads it back to build the picture URL.
-			UnityEngine.PlayerPrefs.SetString("fbemail", value);
+			UnityEngine.PlayerPrefs.SetString("fbemail", facebookId);
 			// The gender is always set to Any for Facebook players and is never taken from the
 			// reply.
 			UnityEngine.PlayerPrefs.SetString("gender", "Any");
@@ -307,11 +307,10 @@ public class FBholder : UnityEngine.MonoBehaviour
 			{
 				// The texture is created at the downloaded size and then refilled, so the sprite
 				// matches the image's real size.
-				UnityEngine.Texture2D _Texture = new UnityEngine.Texture2D(www.texture.width, www.texture.height, UnityEngine.TextureFormat.DXT1, mipChain: false);
-				www.LoadImageIntoTexture(_Texture);
-				UnityEngine.Rect rect = new UnityEngine.Rect(0f, 0f, _Texture.width, _Texture.height);
-				UnityEngine.Sprite _ProfilePic = UnityEngine.Sprite.Create(_Texture, rect, new UnityEngine.Vector2(0.5f, 0.5f), 100f);
-				profilePic = _ProfilePic;
+				UnityEngine.Texture2D texture = new UnityEngine.Texture2D(www.texture.width, www.texture.height, UnityEngine.TextureFormat.DXT1, mipChain: false);
+				www.LoadImageIntoTexture(texture);
+				UnityEngine.Rect rect = new UnityEngine.Rect(0f, 0f, texture.width, texture.height);
+				profilePic = UnityEngine.Sprite.Create(texture, rect, new UnityEngine.Vector2(0.5f, 0.5f), 100f);
 				profilePic.name = "Facebook_Profile";
 				profile_picture.GetComponent<UnityEngine.UI.Image>().sprite = profilePic;
 				if (updateProfileScreen.activeInHierarchy)
@@ -410,7 +409,7 @@ public class FBholder : UnityEngine.MonoBehaviour
 		}
 		else
 		{
-			if ((bool)MessageScript.SharedInstance)
+			if (MessageScript.SharedInstance)
 			{
 				MessageScript.SharedInstance.showConnectionMessage(GameControler.SharedInstance.textData["resultObject"]["ServerConectionValidationHeading"][0].ToString(), GameControler.SharedInstance.textData["resultObject"]["ServerConectionValidationHeading"][0].ToString());
 			}
@@ -497,26 +496,25 @@ public class FBholder : UnityEngine.MonoBehaviour
 		// has been saved yet.
 		if (UnityEngine.PlayerPrefs.GetString("fbname", string.Empty) == string.Empty)
 		{
-			string text = "Guest";
+			string guestName = "Guest";
 			// Random.Range with ints excludes the upper bound, so guest names run from Guest10000
 			// to Guest89999.
-			int result = UnityEngine.Random.Range(10000, 90000);
-			text += result;
+			guestName += UnityEngine.Random.Range(10000, 90000);
 			if (NameInput.gameObject.activeInHierarchy)
 			{
-				NameInput.text = text;
+				NameInput.text = guestName;
 			}
-			UnityEngine.PlayerPrefs.SetString("fbname", text);
+			UnityEngine.PlayerPrefs.SetString("fbname", guestName);
 			UnityEngine.PlayerPrefs.Save();
-			UnityEngine.Debug.Log("Name  ......  " + text + " playName = " + UnityEngine.PlayerPrefs.GetString("fbname", string.Empty));
+			UnityEngine.Debug.Log("Name  ......  " + guestName + " playName = " + UnityEngine.PlayerPrefs.GetString("fbname", string.Empty));
 		}
 		// Whatever is typed in the field overwrites the stored name, including the guest name made
 		// just above, unless the field is empty. Listed bad words are masked before it is saved.
 		RemoveBadWordsOne();
-		string text2 = NameInput.text;
-		if (text2 != string.Empty)
+		string typedName = NameInput.text;
+		if (typedName != string.Empty)
 		{
-			UnityEngine.PlayerPrefs.SetString("fbname", text2);
+			UnityEngine.PlayerPrefs.SetString("fbname", typedName);
 			UnityEngine.PlayerPrefs.Save();
 		}
 		// Setting FirstTime to 1 keeps the login screen from opening on the next launch.
@@ -569,11 +567,10 @@ public class FBholder : UnityEngine.MonoBehaviour
 		// in continueClick, also saved as editedName.
 		if (UnityEngine.PlayerPrefs.GetString("fbname", string.Empty) == string.Empty)
 		{
-			string text = "Guest";
-			int result = UnityEngine.Random.Range(10000, 90000);
-			text += result;
-			UnityEngine.PlayerPrefs.SetString("fbname", text);
-			UnityEngine.PlayerPrefs.SetString("editedName", text);
+			string guestName = "Guest";
+			guestName += UnityEngine.Random.Range(10000, 90000);
+			UnityEngine.PlayerPrefs.SetString("fbname", guestName);
+			UnityEngine.PlayerPrefs.SetString("editedName", guestName);
 			UnityEngine.PlayerPrefs.Save();
 		}
 		fbLoginScreen.SetActive(value: false);
@@ -631,7 +628,7 @@ public class FBholder : UnityEngine.MonoBehaviour
 		}
 		if (!WebServices.IfInternetIsConnected())
 		{
-			if ((bool)MessageScript.SharedInstance)
+			if (MessageScript.SharedInstance)
 			{
 				UnityEngine.Debug.Log("Enter in fb login...");
 				MessageScript.SharedInstance.showConnectionMessage(GameControler.SharedInstance.textData["resultObject"]["ServerConectionValidationHeading"][0].ToString(), GameControler.SharedInstance.textData["resultObject"]["ServerConectionValidationHeading"][0].ToString());
@@ -653,23 +650,17 @@ public class FBholder : UnityEngine.MonoBehaviour
 	private bool checkPackageAppIsPresent(string package)
 	{
 		// This goes through the Android package manager, so it only works on an Android device.
-		UnityEngine.AndroidJavaClass androidJavaClass = new UnityEngine.AndroidJavaClass("com.unity3d.player.UnityPlayer");
-		UnityEngine.AndroidJavaObject androidJavaObject = androidJavaClass.GetStatic<UnityEngine.AndroidJavaObject>("currentActivity");
-		UnityEngine.AndroidJavaObject androidJavaObject2 = androidJavaObject.Call<UnityEngine.AndroidJavaObject>("getPackageManager");
-		UnityEngine.AndroidJavaObject androidJavaObject3 = androidJavaObject2.Call<UnityEngine.AndroidJavaObject>("getInstalledPackages", new object[1]
+		UnityEngine.AndroidJavaClass unityPlayer = new UnityEngine.AndroidJavaClass("com.unity3d.player.UnityPlayer");
+		UnityEngine.AndroidJavaObject currentActivity = unityPlayer.GetStatic<UnityEngine.AndroidJavaObject>("currentActivity");
+		UnityEngine.AndroidJavaObject packageManager = currentActivity.Call<UnityEngine.AndroidJavaObject>("getPackageManager");
+		UnityEngine.AndroidJavaObject installedPackages = packageManager.Call<UnityEngine.AndroidJavaObject>("getInstalledPackages", 0);
+		int packageCount = installedPackages.Call<int>("size");
+		for (int i = 0; i < packageCount; i++)
 		{
-			0
-		});
-		int num = androidJavaObject3.Call<int>("size");
-		for (int i = 0; i < num; i++)
-		{
-			UnityEngine.AndroidJavaObject androidJavaObject4 = androidJavaObject3.Call<UnityEngine.AndroidJavaObject>("get", new object[1]
-			{
-				i
-			});
-			string text = androidJavaObject4.Get<string>("packageName");
+			UnityEngine.AndroidJavaObject packageInfo = installedPackages.Call<UnityEngine.AndroidJavaObject>("get", i);
+			string packageName = packageInfo.Get<string>("packageName");
 			// Package names must match exactly, including case.
-			if (text.CompareTo(package) == 0)
+			if (packageName.CompareTo(package) == 0)
 			{
 				return true;
 			}
@@ -705,72 +696,72 @@ public class FBholder : UnityEngine.MonoBehaviour
 	{
 		// Each avatar id from 0 to 16 maps to a fixed gender. Any other id leaves the gender field
 		// unchanged, so the last value set (or null) is what gets saved.
-		int @int = UnityEngine.PlayerPrefs.GetInt("PlayerImageId", 0);
-		if (@int == 0)
+		int playerImageId = UnityEngine.PlayerPrefs.GetInt("PlayerImageId", 0);
+		if (playerImageId == 0)
 		{
 			gender = "Female";
 		}
-		else if (@int == 1)
+		else if (playerImageId == 1)
 		{
 			gender = "Female";
 		}
-		else if (@int == 2)
+		else if (playerImageId == 2)
 		{
 			gender = "Male";
 		}
-		else if (@int == 3)
+		else if (playerImageId == 3)
 		{
 			gender = "Female";
 		}
-		else if (@int == 4)
+		else if (playerImageId == 4)
 		{
 			gender = "Male";
 		}
-		else if (@int == 5)
+		else if (playerImageId == 5)
 		{
 			gender = "Male";
 		}
-		else if (@int == 6)
+		else if (playerImageId == 6)
 		{
 			gender = "Female";
 		}
-		else if (@int == 7)
+		else if (playerImageId == 7)
 		{
 			gender = "Male";
 		}
-		else if (@int == 8)
+		else if (playerImageId == 8)
 		{
 			gender = "Female";
 		}
-		else if (@int == 9)
+		else if (playerImageId == 9)
 		{
 			gender = "Female";
 		}
-		else if (@int == 10)
+		else if (playerImageId == 10)
 		{
 			gender = "Male";
 		}
-		else if (@int == 11)
+		else if (playerImageId == 11)
 		{
 			gender = "Female";
 		}
-		else if (@int == 12)
+		else if (playerImageId == 12)
 		{
 			gender = "Male";
 		}
-		else if (@int == 13)
+		else if (playerImageId == 13)
 		{
 			gender = "Female";
 		}
-		else if (@int == 14)
+		else if (playerImageId == 14)
 		{
 			gender = "Male";
 		}
-		else if (@int == 15)
+		else if (playerImageId == 15)
 		{
 			gender = "Male";
 		}
-		else if (@int == 16)
+		else if (playerImageId == 16)
 		{
 			gender = "Female";
 		}
