@@ -181,8 +181,7 @@ public class ChatingHandller : MonoBehaviour
             Debug.LogError("text object is null");
             return;
         }
-        string enteredMessage = textObject.transform.GetChild(0).gameObject.GetComponent<Text>().text;
-        sendMessage(enteredMessage);
+        sendMessage(textObject.transform.GetChild(0).gameObject.GetComponent<Text>().text);
         hidePanel();
     }
     public void sendInputFieldData()
@@ -279,8 +278,7 @@ public class ChatingHandller : MonoBehaviour
         // Wire format is text, then the fixed separator, then the recipient ID. The ID is -1 when
         // the All room is selected. receiveMessage splits on this exact separator, so both sides
         // must use the same string.
-        string messageData = messageText+"CHAT-LUDO-SUPREAM-ROLL-AND-CHAT-KHEL_"+current_Selected_Player_ID;
-        WebSocketController.SharedInstance.sendMessage(messageData,-1);
+        WebSocketController.SharedInstance.sendMessage(messageText+"CHAT-LUDO-SUPREAM-ROLL-AND-CHAT-KHEL_"+current_Selected_Player_ID,-1);
 
 
         SetBarByZero();
@@ -289,11 +287,11 @@ public class ChatingHandller : MonoBehaviour
     }
 
 
-    public void receiveMessage(string messageText, PlayerDetails playerData,int from1)
+    public void receiveMessage(string messageText, PlayerDetails playerData,int senderId)
     {
         SetBarByZero();
 
-        Debug.LogError("Enter in receive Message = from "+ from1 + "  message = "+messageText);
+        Debug.LogError("Enter in receive Message = from "+ senderId + "  message = "+messageText);
         // Messages that echo back from this user are dropped. The sender has already added its own
         // bubble in sendMessage.
         if (playerData.id == GameControler.SharedInstance.USER_ID)
@@ -308,9 +306,9 @@ public class ChatingHandller : MonoBehaviour
         string[] strings = messageText.Split(new string[] { "CHAT-LUDO-SUPREAM-ROLL-AND-CHAT-KHEL_" }, StringSplitOptions.None);
         // Throws if the separator is missing, because strings then has only one element, or if the
         // suffix is not an integer.
-        int to1 = int.Parse(strings[1]);
+        int recipientId = int.Parse(strings[1]);
 
-        Debug.LogError("Enter in receive Message = from " + from1 + "  message = " + messageText+"  0  "+strings[0]+"    1   "+strings[1]);
+        Debug.LogError("Enter in receive Message = from " + senderId + "  message = " + messageText+"  0  "+strings[0]+"    1   "+strings[1]);
         if (strings[1] == "-1")
         {
             GameObject histroyObj1 = Instantiate(messageReceiveBox, Vector3.zero, Quaternion.identity);
@@ -377,16 +375,14 @@ public class ChatingHandller : MonoBehaviour
             messageBg.gameObject.GetComponent<Image>().color = myColor;
             Debug.LogError("Message rec color x = " + myColor.ToString());
             Debug.LogError("Message rec color x = " + myColor.r + " " + myColor.g + " " + myColor.b);
-            string nameOfPlayerAndMessageText = playerData.userName;
-            nameOfPlayerAndMessageText += messageText;
 
             message1Text.gameObject.GetComponent<Text>().text = strings[0];
 
-            // The photo comes from the sender's entry in onlinePlayersDetails. If from1 matches no
+            // The photo comes from the sender's entry in onlinePlayersDetails. If senderId matches no
             // entry, the prefab's default sprite stays.
             foreach (PlayerDetails item in GameControler.SharedInstance.onlinePlayersDetails)
             {
-                if (item.id == from1)
+                if (item.id == senderId)
                 {
                     histroyObj1.transform.Find("Photo_BG").gameObject.transform.Find("Photo_Mask").gameObject.transform.Find("Photo").gameObject.GetComponent<Image>().sprite = item.profilePicture;
                 }
@@ -395,13 +391,13 @@ public class ChatingHandller : MonoBehaviour
         else
         {
             // Private messages meant for someone else are dropped here. Because of this, the check
-            // that follows only passes when to1 is this user.
-            if(to1 != GameControler.SharedInstance.USER_ID)
+            // that follows only passes when recipientId is this user.
+            if(recipientId != GameControler.SharedInstance.USER_ID)
             {
                 return;
             }
 
-            if (from1 == GameControler.SharedInstance.USER_ID || to1 == GameControler.SharedInstance.USER_ID)
+            if (senderId == GameControler.SharedInstance.USER_ID || recipientId == GameControler.SharedInstance.USER_ID)
             {
                 Debug.LogError("Count = " + roomTransform.childCount + "  name = " + roomTransform.name);
 
@@ -420,11 +416,11 @@ public class ChatingHandller : MonoBehaviour
                     Debug.LogError("Parsing = " + roomTransform.GetChild(i).gameObject.transform.GetChild(1).gameObject.GetComponent<Text>().text);
                     // Child 1 of each room tab holds the opponent's ID as text, written in Start.
                     // It must parse as an int or this throws.
-                    int id1 = int.Parse(roomTransform.GetChild(i).gameObject.transform.GetChild(1).gameObject.GetComponent<Text>().text);
-                    Debug.LogError("id  = " + id1 + "   to = " + to1);
-                    if (from1 == id1)
+                    int tabPlayerId = int.Parse(roomTransform.GetChild(i).gameObject.transform.GetChild(1).gameObject.GetComponent<Text>().text);
+                    Debug.LogError("id  = " + tabPlayerId + "   to = " + recipientId);
+                    if (senderId == tabPlayerId)
                     {
-                        Debug.LogError("ID Match with "+id1+"   to  = "+to1);
+                        Debug.LogError("ID Match with "+tabPlayerId+"   to  = "+recipientId);
                         GameObject histroyObj1 = Instantiate(messageReceiveBox, Vector3.zero, Quaternion.identity);
                         // The history room is looked up by the tab's name, so the tab names and
                         // the history children under Rooms must match (Player1, Player2, Player3).
@@ -487,15 +483,13 @@ public class ChatingHandller : MonoBehaviour
                         messageBg.gameObject.GetComponent<Image>().color = myColor;
                         Debug.LogError("Message rec color x = " + myColor.ToString());
                         Debug.LogError("Message rec color x = " + myColor.r + " " + myColor.g + " " + myColor.b);
-                        string nameOfPlayerAndMessageText = playerData.userName;
-                        nameOfPlayerAndMessageText += messageText;
 
 
                         
                         foreach (PlayerDetails item in GameControler.SharedInstance.onlinePlayersDetails)
                         {
-                            Debug.LogError("item id = " + item.id + "    from  = " + from1);
-                            if (item.id == from1)
+                            Debug.LogError("item id = " + item.id + "    from  = " + senderId);
+                            if (item.id == senderId)
                             {
 
                                 histroyObj1.transform.Find("Photo_BG").gameObject.transform.Find("Photo_Mask").gameObject.transform.Find("Photo").gameObject.GetComponent<Image>().sprite = item.profilePicture;
