@@ -143,20 +143,17 @@ public class OnlinePlayerDataManager : MonoBehaviour
         if (GameControler.SharedInstance.totalPlayersCount == 2)
         {
             onlineMultiplyerPanel.transform.Find("Two_Player/Treaser_Box/PlayersOnline").gameObject.GetComponent<Text>().text = GameControler.SharedInstance.textData["resultObject"]["playeronline"][0] + " : " + playersOnline;
-            GameObject tempObject = onlineMultiplyerPanel.transform.Find("Two_Player/Treaser_Box/PlayersOnline").gameObject;
-            txtplayer = tempObject.GetComponent<Text>();
+            txtplayer = onlineMultiplyerPanel.transform.Find("Two_Player/Treaser_Box/PlayersOnline").gameObject.GetComponent<Text>();
         }
         else if (GameControler.SharedInstance.totalPlayersCount == 3)
         {
             onlineMultiplyerPanel.transform.Find("Three_Player/Treaser_Box/PlayersOnline").gameObject.GetComponent<Text>().text = GameControler.SharedInstance.textData["resultObject"]["playeronline"][0] + " : " + playersOnline;
-            GameObject tempObject = onlineMultiplyerPanel.transform.Find("Three_Player/Treaser_Box/PlayersOnline").gameObject;
-            txtplayer = tempObject.GetComponent<Text>();
+            txtplayer = onlineMultiplyerPanel.transform.Find("Three_Player/Treaser_Box/PlayersOnline").gameObject.GetComponent<Text>();
         }
         else if (GameControler.SharedInstance.totalPlayersCount == 4)
         {
             onlineMultiplyerPanel.transform.Find("Four_Player/Treaser_Box/PlayersOnline").gameObject.GetComponent<Text>().text = GameControler.SharedInstance.textData["resultObject"]["playeronline"][0] + " : " + playersOnline;
-            GameObject tempObject = onlineMultiplyerPanel.transform.Find("Four_Player/Treaser_Box/PlayersOnline").gameObject;
-            txtplayer = tempObject.GetComponent<Text>();
+            txtplayer = onlineMultiplyerPanel.transform.Find("Four_Player/Treaser_Box/PlayersOnline").gameObject.GetComponent<Text>();
         }
 
         GameControler.SharedInstance.TextUnicodeInHindi(txtplayer);
@@ -399,31 +396,31 @@ public class OnlinePlayerDataManager : MonoBehaviour
     /// user. Entries carrying the local USER_ID are skipped. The list must not hold more opponents
     /// than the layout has slots.
     /// </summary>
-    public void ShowOppoentRecords(List<PlayerDetails> playerDetails1)
+    public void ShowOppoentRecords(List<PlayerDetails> playerDetails)
     {
-        playerDetails1 = WebServices.SharedInstance.RemoveDuplicateEntries(playerDetails1);
+        playerDetails = WebServices.SharedInstance.RemoveDuplicateEntries(playerDetails);
 
         // This local variable hides the playerCount field. It only counts card slots inside this
         // method.
         int playerCount = 2;
-        string twothreefour = "Two_Player";
+        string layoutName = "Two_Player";
         if (GameControler.SharedInstance.totalPlayersCount == 3)
         {  
-            twothreefour = "Three_Player";
+            layoutName = "Three_Player";
         }
         else if (GameControler.SharedInstance.totalPlayersCount == 4)
         {
-            twothreefour = "Four_Player";
+            layoutName = "Four_Player";
         }
-        for (int i = 0; i < playerDetails1.Count(); i++)
+        for (int i = 0; i < playerDetails.Count(); i++)
         {
             
 
-            if (playerDetails1[i].id != GameControler.SharedInstance.USER_ID)
+            if (playerDetails[i].id != GameControler.SharedInstance.USER_ID)
             {
-                onlineMultiplyerPanel.transform.Find(twothreefour + "/PlayerData" + playerCount + "/ImageScroller").gameObject.GetComponent<ImageScroller>().stopScrolling();
-                onlineMultiplyerPanel.transform.Find(twothreefour + "/PlayerData" + playerCount + "/lblName").gameObject.GetComponent<Text>().text = playerDetails1[i].userName;
-                onlineMultiplyerPanel.transform.Find(twothreefour + "/PlayerData" + playerCount + "/Photo").gameObject.GetComponent<Image>().sprite = playerDetails1[i].profilePicture;
+                onlineMultiplyerPanel.transform.Find(layoutName + "/PlayerData" + playerCount + "/ImageScroller").gameObject.GetComponent<ImageScroller>().stopScrolling();
+                onlineMultiplyerPanel.transform.Find(layoutName + "/PlayerData" + playerCount + "/lblName").gameObject.GetComponent<Text>().text = playerDetails[i].userName;
+                onlineMultiplyerPanel.transform.Find(layoutName + "/PlayerData" + playerCount + "/Photo").gameObject.GetComponent<Image>().sprite = playerDetails[i].profilePicture;
                 playerCount++;
             }
         }
@@ -701,22 +698,19 @@ public class OnlinePlayerDataManager : MonoBehaviour
         if (GameControler.SharedInstance.totalPlayersCount == 2)
         {
             onlineMultiplyerPanel.transform.Find("Two_Player/Treaser_Box/PlayersOnline").gameObject.GetComponent<Text>().text = GameControler.SharedInstance.textData["resultObject"]["playeronline"][0] + " : " + onlinePlayers;
-            GameObject tempObject = onlineMultiplyerPanel.transform.Find("Two_Player/Treaser_Box/PlayersOnline").gameObject;
-            txtplayer = tempObject.GetComponent<Text>();
+            txtplayer = onlineMultiplyerPanel.transform.Find("Two_Player/Treaser_Box/PlayersOnline").gameObject.GetComponent<Text>();
             GameControler.SharedInstance.TextUnicodeInHindi(txtplayer);
         }
         else if (GameControler.SharedInstance.totalPlayersCount == 3)
         {
             onlineMultiplyerPanel.transform.Find("Three_Player/Treaser_Box/PlayersOnline").gameObject.GetComponent<Text>().text = GameControler.SharedInstance.textData["resultObject"]["playeronline"][0] + " : " + onlinePlayers;
-            GameObject tempObject = onlineMultiplyerPanel.transform.Find("Three_Player/Treaser_Box/PlayersOnline").gameObject;
-            txtplayer = tempObject.GetComponent<Text>();
+            txtplayer = onlineMultiplyerPanel.transform.Find("Three_Player/Treaser_Box/PlayersOnline").gameObject.GetComponent<Text>();
             GameControler.SharedInstance.TextUnicodeInHindi(txtplayer);
         }
         else if (GameControler.SharedInstance.totalPlayersCount == 4)
         {
             onlineMultiplyerPanel.transform.Find("Four_Player/Treaser_Box/PlayersOnline").gameObject.GetComponent<Text>().text = GameControler.SharedInstance.textData["resultObject"]["playeronline"][0] + " : " + onlinePlayers;
-            GameObject tempObject = onlineMultiplyerPanel.transform.Find("Four_Player/Treaser_Box/PlayersOnline").gameObject;
-            txtplayer = tempObject.GetComponent<Text>();
+            txtplayer = onlineMultiplyerPanel.transform.Find("Four_Player/Treaser_Box/PlayersOnline").gameObject.GetComponent<Text>();
             GameControler.SharedInstance.TextUnicodeInHindi(txtplayer);
         }
     }

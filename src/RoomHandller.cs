@@ -17,16 +17,16 @@ public class RoomHandller : MonoBehaviour{
 		loadingScreen.SetActive(true);
 		UserID userId = new UserID ();
 		userId.userId = GameControler.SharedInstance.USER_ID.ToString();
-		Dictionary<string, string> headersTwo = new Dictionary<string,string>();
-		headersTwo.Add ("Content-Type", "application/json");
-		byte[] postDataTwo = System.Text.Encoding.ASCII.GetBytes(JsonMapper.ToJson(userId).ToCharArray ());
+		Dictionary<string, string> headers = new Dictionary<string,string>();
+		headers.Add ("Content-Type", "application/json");
+		byte[] postData = System.Text.Encoding.ASCII.GetBytes(JsonMapper.ToJson(userId));
 
 		if(GameControler.SharedInstance.totalPlayersCount == 2){
-			WWW www2 = new WWW(WebServicesConstants.instance.TWO_MULTIPLAYER_BATING_PRICE,postDataTwo,headersTwo);
-			StartCoroutine(waitForMultiplayerBatingPriceTwoPlayer(www2));
+			WWW www = new WWW(WebServicesConstants.instance.TWO_MULTIPLAYER_BATING_PRICE,postData,headers);
+			StartCoroutine(waitForMultiplayerBatingPriceTwoPlayer(www));
 		}else{
-			WWW www2 = new WWW(WebServicesConstants.instance.FOUR_MULTIPLAYER_BATING_PRICE,postDataTwo,headersTwo);
-			StartCoroutine(waitForMultiplayerBatingPriceFourPlayer(www2));
+			WWW www = new WWW(WebServicesConstants.instance.FOUR_MULTIPLAYER_BATING_PRICE,postData,headers);
+			StartCoroutine(waitForMultiplayerBatingPriceFourPlayer(www));
 		}
 
 	}
@@ -49,7 +49,7 @@ public class RoomHandller : MonoBehaviour{
 				string winningKey = "twoPlayerWinning";
 				if(EventManage.SharedInstance != null){
 					for(int count = 0; count<jsdata["resultObject"].Count;count++){
-						GameObject gm = (GameObject)Instantiate (championshipRoomPrefab, Vector3.zero, Quaternion.identity);
+						GameObject gm = Instantiate (championshipRoomPrefab, Vector3.zero, Quaternion.identity);
 						gm.transform.parent = this.transform;
 						gm.transform.localScale = Vector3.one;
 						gm.name = "Room" + jsdata["resultObject"][count]["id"].ToString();
@@ -105,7 +105,7 @@ public class RoomHandller : MonoBehaviour{
 
 				if(EventManage.SharedInstance != null){
 					for(int count = 0; count<jsdata["resultObject"].Count;count++){
-						GameObject gm = (GameObject)Instantiate (championshipRoomPrefab, Vector3.zero, Quaternion.identity);
+						GameObject gm = Instantiate (championshipRoomPrefab, Vector3.zero, Quaternion.identity);
 						gm.transform.parent = this.transform;
 						gm.transform.localScale = Vector3.one;
 						gm.name = "Room" + jsdata["resultObject"][count]["id"].ToString();

@@ -62,11 +62,11 @@ public class UserAllDetails_Script : MonoBehaviour {
 				PlayerPrefs.SetString ("password", password);
 			}
 
-			string usernamelgnscr = userDetailLoginIDInput.text;
-			if(usernamelgnscr == string.Empty){
+			string loginId = userDetailLoginIDInput.text;
+			if(loginId == string.Empty){
 				Debug.LogError ("Please enter emailId1");
 			}else{
-				PlayerPrefs.SetString ("emailId", usernamelgnscr);
+				PlayerPrefs.SetString ("emailId", loginId);
 			}
 
 			break;
@@ -75,8 +75,7 @@ public class UserAllDetails_Script : MonoBehaviour {
 			string username = userDetailNewreistraionLoginIDInput.text;
 			if(username == string.Empty){
 				string nameTemp = "Guest";
-				int n = UnityEngine.Random.Range(10000, 90000);
-				nameTemp += n;
+				nameTemp += UnityEngine.Random.Range(10000, 90000);
 				username = nameTemp;
 			}
 			PlayerPrefs.SetString ("fbname", username);
