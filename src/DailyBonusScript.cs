@@ -28,7 +28,7 @@ public class DailyBonusScript : MonoBehaviour
 
 	public void InstantiateDailyBonus ()
 	{
-		GameObject mybonus = Instantiate (dailyRewardPrefab) as GameObject;
+		GameObject mybonus = Instantiate (dailyRewardPrefab);
 		// Assigning parent keeps the world transform, so the scale and position are reset
 		// afterwards.
 		mybonus.transform.parent = dailyRewardParent.transform;

@@ -223,8 +223,7 @@ public class EventManage : MonoBehaviour
     /// </summary>
     public void SetupNotification()
     {
-        int delay = (int)SetTimerForSpinWheel.instance.remainingSeconds;
-        NotificationServices.NotificationManager.Schedule(1, "Free spin", "Your free spin is ready.", delay);
+        NotificationServices.NotificationManager.Schedule(1, "Free spin", "Your free spin is ready.", SetTimerForSpinWheel.instance.remainingSeconds);
     }
 
     public void setScreenShot()

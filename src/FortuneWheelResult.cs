@@ -123,12 +123,11 @@ public class FortuneWheelResult : MonoBehaviour
     {
         for (int i = 0; i < Circle.transform.childCount; i++)
         {
-            string str1 = "Text";
+            string labelName = "Text";
 
-            str1 += (i + 1);
+            labelName += (i + 1);
 
-            string str2 = "spin";
-            (Circle.transform.Find(str1).gameObject.GetComponent<Text>() as Text).text = string.Empty + PlayerPrefs.GetInt(str2 + (i));
+            Circle.transform.Find(labelName).gameObject.GetComponent<Text>().text = string.Empty + PlayerPrefs.GetInt("spin" + i);
         }
     }
 
@@ -205,43 +204,35 @@ public class FortuneWheelResult : MonoBehaviour
         switch ((int)_startAngle)
         {
             case -178:
-                string str = (Circle.transform.Find("Text7").gameObject.GetComponent<Text>() as Text).text;
-                getCoin = int.Parse(str);
+                getCoin = int.Parse(Circle.transform.Find("Text7").gameObject.GetComponent<Text>().text);
                 break;
 
             case -224:
-                str = (Circle.transform.Find("Text8").gameObject.GetComponent<Text>() as Text).text;
-                getCoin = int.Parse(str);
+                getCoin = int.Parse(Circle.transform.Find("Text8").gameObject.GetComponent<Text>().text);
                 break;
 
             case -316:
-                str = (Circle.transform.Find("Text4").gameObject.GetComponent<Text>() as Text).text;
-                getCoin = int.Parse(str);
+                getCoin = int.Parse(Circle.transform.Find("Text4").gameObject.GetComponent<Text>().text);
                 break;
 
             case 0:
-                str = (Circle.transform.Find("Text6").gameObject.GetComponent<Text>() as Text).text;
-                getCoin = int.Parse(str);
+                getCoin = int.Parse(Circle.transform.Find("Text6").gameObject.GetComponent<Text>().text);
                 break;
 
             case -41:
-                str = (Circle.transform.Find("Text1").gameObject.GetComponent<Text>() as Text).text;
-                getCoin = int.Parse(str);
+                getCoin = int.Parse(Circle.transform.Find("Text1").gameObject.GetComponent<Text>().text);
                 break;
 
             case -85:
-                str = (Circle.transform.Find("Text2").gameObject.GetComponent<Text>() as Text).text;
-                getCoin = int.Parse(str);
+                getCoin = int.Parse(Circle.transform.Find("Text2").gameObject.GetComponent<Text>().text);
                 break;
 
             case -131:
-                str = (Circle.transform.Find("Text3").gameObject.GetComponent<Text>() as Text).text;
-                getCoin = int.Parse(str);
+                getCoin = int.Parse(Circle.transform.Find("Text3").gameObject.GetComponent<Text>().text);
                 break;
 
             case -272:
-                str = (Circle.transform.Find("Text5").gameObject.GetComponent<Text>() as Text).text;
-                getCoin = int.Parse(str);
+                getCoin = int.Parse(Circle.transform.Find("Text5").gameObject.GetComponent<Text>().text);
                 break;
         }
 

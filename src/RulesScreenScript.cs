@@ -17,13 +17,11 @@ public class rulesScreenScript : MonoBehaviour {
 		EventManage.SharedInstance.buttonClick ();
 		if(eventName == "Right")
 		{
-			float _temp = scrollingSpeed;
-			horizontalScrollBar.value += _temp;
+			horizontalScrollBar.value += scrollingSpeed;
 		}
 		else
 		{
-			float _temp = -scrollingSpeed;
-			horizontalScrollBar.value += _temp;
+			horizontalScrollBar.value -= scrollingSpeed;
 		}
 	}
 }

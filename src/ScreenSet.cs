@@ -8,11 +8,11 @@ public class ScreenSet : MonoBehaviour
 	//The board change their size according to their screen resolution.
 	void Start()
 	{
-        Debug.Log("Camera ratio = " + ((float)Screen.height / (float)Screen.width));
+        Debug.Log("Camera ratio = " + ((float)Screen.height / Screen.width));
         // Height over width, compared with exact float equality, so only exactly matching ratios
-        // rescale the board; any other ratio keeps the scene scale. A 1080x1920 screen gives
-        // 0.5625, which maps to a 0.85 height scale.
-        float cameraRratio = (float)Screen.height / (float)Screen.width;
+        // rescale the board; any other ratio keeps the scene scale. A 1920x1080 landscape screen
+        // gives 0.5625, which maps to a 0.85 height scale.
+        float cameraRratio = (float)Screen.height / Screen.width;
         if(cameraRratio == 0.6f)
         {
             Board.gameObject.transform.localScale = new Vector3(1, 0.91f, 1); //for 1560 landscape

@@ -62,14 +62,14 @@ public class StatisticsScript : MonoBehaviour
         // Index 0 is level, 1 is score, 2 is the score needed. The bar fill is score over needed,
         // so 30 of 120 gives 0.25 and shows "30/120". Only multiplayer wins and losses feed it.
         float[] subScore = GameControler.SharedInstance.getPlayerStates(GameControler.SharedInstance.winMatchesCount, GameControler.SharedInstance.lossMatchesCount);
-        float subValue = subScore[1] / subScore[2];
-        Debug.Log("level = " + subScore[0] + "   score = " + subScore[1] + "  needed score = " + subScore[2] + " barValue = " + subValue);
+        float barValue = subScore[1] / subScore[2];
+        Debug.Log("level = " + subScore[0] + "   score = " + subScore[1] + "  needed score = " + subScore[2] + " barValue = " + barValue);
         if (levelBar == null)
         {
             Debug.LogError("level Bar is null");
         }
 
-        levelBar.fillAmount = subValue;
+        levelBar.fillAmount = barValue;
         levelBarText.text = string.Empty + subScore[1] + "/" + subScore[2];
 
     }

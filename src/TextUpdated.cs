@@ -46,7 +46,7 @@ public class TextUpdated : MonoBehaviour {
 		for (int i = 0; i < gametext.text.Length; i++)
 		{
 			char character = gametext.text[i];
-			int number = (int)character;
+			int number = character;
 			if (number == 2364) continue;
 			if (number == 58) continue;
 			sourceString += character;
