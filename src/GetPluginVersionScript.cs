@@ -6,12 +6,12 @@ using UnityEngine.UI;
 /// </summary>
 public class GetPluginVersionScript : MonoBehaviour
 {
-    GameObject Text;
+    GameObject pluginVersionText;
 
     void Start()
     {
-        Text = GameObject.Find("PluginVersionText");
-        Text.GetComponent<Text>().text = IronSource.pluginVersion();
+        pluginVersionText = GameObject.Find("PluginVersionText");
+        pluginVersionText.GetComponent<Text>().text = IronSource.pluginVersion();
     }
 
     void Update()

@@ -131,7 +131,7 @@ public class GooglePlayIntegration : MonoBehaviour
 				if (success)
 				{
 					username = Social.localUser.userName;
-					if ((bool)EventManage.SharedInstance)
+					if (EventManage.SharedInstance)
 					{
 						EventManage.SharedInstance.showSignOutButton();
 					}
@@ -163,7 +163,7 @@ public class GooglePlayIntegration : MonoBehaviour
 	{
 		if (Application.internetReachability != NetworkReachability.NotReachable && Social.localUser.authenticated)
 		{
-			Social.ReportScore(score, "CgkIhdah2-cZEAIQGg", delegate(bool success)
+			Social.ReportScore(score, GPGIds.leaderboard_ludo_supreme_roll__chat_vs_computer, delegate(bool success)
 			{
 			});
 		}
@@ -173,7 +173,7 @@ public class GooglePlayIntegration : MonoBehaviour
 	{
 		if (Application.internetReachability != NetworkReachability.NotReachable && Social.localUser.authenticated)
 		{
-			Social.ReportScore(score, "CgkIhdah2-cZEAIQGw", delegate(bool success)
+			Social.ReportScore(score, GPGIds.leaderboard_ludo_supreme_roll__chat_vs_multiplayer, delegate(bool success)
 			{
 			});
 		}
@@ -192,18 +192,18 @@ public class GooglePlayIntegration : MonoBehaviour
 		{
 			if (Social.localUser.authenticated)
 			{
-				PlayGamesPlatform.Instance.ShowLeaderboardUI("CgkIhdah2-cZEAIQGg");
+				PlayGamesPlatform.Instance.ShowLeaderboardUI(GPGIds.leaderboard_ludo_supreme_roll__chat_vs_computer);
 				return;
 			}
 			Social.localUser.Authenticate(delegate(bool success)
 			{
 				if (success)
 				{
-					if ((bool)EventManage.SharedInstance)
+					if (EventManage.SharedInstance)
 					{
 						EventManage.SharedInstance.showSignOutButton();
 					}
-					PlayGamesPlatform.Instance.ShowLeaderboardUI("CgkIhdah2-cZEAIQGg");
+					PlayGamesPlatform.Instance.ShowLeaderboardUI(GPGIds.leaderboard_ludo_supreme_roll__chat_vs_computer);
 				}
 			});
 		}
@@ -215,18 +215,18 @@ public class GooglePlayIntegration : MonoBehaviour
 		{
 			if (Social.localUser.authenticated)
 			{
-				PlayGamesPlatform.Instance.ShowLeaderboardUI("CgkIhdah2-cZEAIQGw");
+				PlayGamesPlatform.Instance.ShowLeaderboardUI(GPGIds.leaderboard_ludo_supreme_roll__chat_vs_multiplayer);
 				return;
 			}
 			Social.localUser.Authenticate(delegate(bool success)
 			{
 				if (success)
 				{
-					if ((bool)EventManage.SharedInstance)
+					if (EventManage.SharedInstance)
 					{
 						EventManage.SharedInstance.showSignOutButton();
 					}
-					PlayGamesPlatform.Instance.ShowLeaderboardUI("CgkIhdah2-cZEAIQGw");
+					PlayGamesPlatform.Instance.ShowLeaderboardUI(GPGIds.leaderboard_ludo_supreme_roll__chat_vs_multiplayer);
 				}
 			});
 		}
@@ -245,7 +245,7 @@ public class GooglePlayIntegration : MonoBehaviour
 			{
 				if (success)
 				{
-					if ((bool)EventManage.SharedInstance)
+					if (EventManage.SharedInstance)
 					{
 						EventManage.SharedInstance.showSignOutButton();
 					}
@@ -269,8 +269,8 @@ public class GooglePlayIntegration : MonoBehaviour
 		Texture2D result = new Texture2D(h, w);
 		for (int i = 0; i < h * w; i++)
 		{
-			int y = Mathf.FloorToInt((float)i / (float)w);
-			int x = Mathf.FloorToInt((float)i - (float)(y * w));
+			int y = Mathf.FloorToInt((float)i / w);
+			int x = Mathf.FloorToInt((float)i - y * w);
 			if (r * r >= (x - cx) * (x - cx) + (y - cy) * (y - cy))
 			{
 				result.SetPixel(x, y, pixels[i]);

@@ -75,8 +75,8 @@ public class RGSocialShare: MonoBehaviour
         AndroidJavaObject currentActivity = UnityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
         AndroidJavaObject PackageManager = currentActivity.Call<AndroidJavaObject>("getPackageManager");
         AndroidJavaObject appList = PackageManager.Call<AndroidJavaObject>("getInstalledPackages", 0);
-        int num = appList.Call<int>("size");
-        for (int i = 0; i < num; i++)
+        int packageCount = appList.Call<int>("size");
+        for (int i = 0; i < packageCount; i++)
         {
             AndroidJavaObject appInfo = appList.Call<AndroidJavaObject>("get", i);
             string packageNew = appInfo.Get<string>("packageName");
@@ -96,8 +96,8 @@ public class RGSocialShare: MonoBehaviour
         {
             AndroidJavaObject clipboardManager = activity.Call<AndroidJavaObject>("getSystemService", "clipboard");
             AndroidJavaClass androidClip = new AndroidJavaClass("android.content.ClipData");
-            AndroidJavaObject Obj1 = androidClip.CallStatic<AndroidJavaObject>("newPlainText", "simple text", exportData);
-            clipboardManager.Call("setPrimaryClip", Obj1);
+            AndroidJavaObject clipData = androidClip.CallStatic<AndroidJavaObject>("newPlainText", "simple text", exportData);
+            clipboardManager.Call("setPrimaryClip", clipData);
         }));
     }
 
@@ -140,7 +140,7 @@ public class RGSocialShare: MonoBehaviour
     {
         // The bytes are sent as Base64 text in the file path argument. For example, 3 bytes become
         // 4 characters.
-        string filePath = Convert.ToBase64String(bytesArray);
+        string base64Image = Convert.ToBase64String(bytesArray);
 
         bundlesCsv = PluginsManager.GetFileData(socialFileName) ?? string.Empty;
         bundlesCsv = bundlesCsv.Replace(" ", string.Empty);
@@ -148,7 +148,7 @@ public class RGSocialShare: MonoBehaviour
         {
             bundlesCsv += ",";
         }
-        _ShareImage(filePath, textMessage, title, bundlesCsv);
+        _ShareImage(base64Image, textMessage, title, bundlesCsv);
     }
 
     public static void CopyTextToClipboard(string content)
@@ -182,8 +182,8 @@ public class RGSocialShare: MonoBehaviour
         if (!Directory.Exists(tempPath)) Directory.CreateDirectory(tempPath);
 
         string imageName = "SocialShare.png";
-        string saveDir = Path.Combine(tempPath, imageName);
-        FileStream file = new FileStream(saveDir, FileMode.OpenOrCreate, FileAccess.Write);
+        string savePath = Path.Combine(tempPath, imageName);
+        FileStream file = new FileStream(savePath, FileMode.OpenOrCreate, FileAccess.Write);
         file.Write(bytes, 0, bytes.Length);
         file.Close();
     }

@@ -8,6 +8,6 @@ namespace Com.Google.Android.Gms.Games.Stats
         /// The bool is GMS's forceReload flag. This returns a pending result, not the stats
         /// themselves.
         /// </summary>
-        PendingResult<Stats_LoadPlayerStatsResultObject> loadPlayerStats(GoogleApiClient arg_GoogleApiClient_1, bool arg_bool_2);
+        PendingResult<Stats_LoadPlayerStatsResultObject> loadPlayerStats(GoogleApiClient apiClient, bool forceReload);
     }
 }
